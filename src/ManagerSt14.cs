@@ -250,10 +250,10 @@ public class ManagerSt14 : MonoBehaviour
 		if (NumberCheckCnt [0] == 3 && NumberCheckCnt [1] == 1 && NumberCheckCnt [2] == 7 && NumberCnt == 3) {
 			// On success all keypad colliders stay off, so the code cannot be entered again.
 			for (int i = 0; i < NumBtnSprite.Length; i++) {
-				NumBtnSprite [i].Collider.enabled = false;
+				NumBtnSprite [i].collider.enabled = false;
 			}
-			ClearBtnSprite.Collider.enabled = false;
-			EnterBtnSprite.Collider.enabled = false;
+			ClearBtnSprite.collider.enabled = false;
+			EnterBtnSprite.collider.enabled = false;
 			CM.CharaSerifuChange ("st_tenkey_clear");
 			TenkeyLampSprite.SetSprite ("tenkey_clear");
 			ClearFlg = true;
@@ -264,7 +264,7 @@ public class ManagerSt14 : MonoBehaviour
 			// On a wrong code, input is cleared and the keypad is locked for one second while the
 			// error lamp shows, then it is re-enabled.
 			for (int i = 0; i < NumBtnSprite.Length; i++) {
-				NumBtnSprite [i].Collider.enabled = false;
+				NumBtnSprite [i].collider.enabled = false;
 			}
 			for (int i = 0; i < NumberCheckCnt.Length; i++) {
 				NumberCheckCnt [i] = 0;
@@ -273,17 +273,17 @@ public class ManagerSt14 : MonoBehaviour
 				Destroy (Number [i]);
 			}
 			NumberCnt = 0;
-			ClearBtnSprite.Collider.enabled = false;
-			EnterBtnSprite.Collider.enabled = false;
+			ClearBtnSprite.collider.enabled = false;
+			EnterBtnSprite.collider.enabled = false;
 			CM.CharaSerifuChange ("st_tenkey_notclear");
 			TenkeyLampSprite.SetSprite ("tenkey_notclear");
 			yield return new WaitForSeconds (1.0f);
 
 			for (int i = 0; i < NumBtnSprite.Length; i++) {
-				NumBtnSprite [i].Collider.enabled = true;
+				NumBtnSprite [i].collider.enabled = true;
 			}
-			ClearBtnSprite.Collider.enabled = true;
-			EnterBtnSprite.Collider.enabled = true;
+			ClearBtnSprite.collider.enabled = true;
+			EnterBtnSprite.collider.enabled = true;
 			TenkeyLampSprite.SetSprite ("tenkey_off");
 		}
 		yield break;

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows or hides the object of a component.
+/// </summary>
+public static class MyException {
+
+	public static void SetActive (Component obj, bool active) {
+		obj.gameObject.SetActive (active);
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a fresh engine with the player's scenes and a fixed random seed; at its end no
+/// script exception may have been kept.
+/// </summary>
+public abstract class Play : IDisposable {
+
+	protected Play () {
+		Host.Reset (7);
+		Scenes.Register ();
+	}
+
+	public void Dispose () {
+		Assert.True (Host.Kept.Count == 0, string.Join ("\n", Host.Kept.Select (e => e.ToString ())));
+	}
+
+	protected static void Start (string scene) {
+		Host.Load (scene);
+		Host.Step (2);
+	}
+
+	protected static void Tap (string name) {
+		Assert.True (Host.Tap (name), "nothing to tap at " + name);
+	}
+
+	protected static GameObject Obj (string name) {
+		return Host.Find (name);
+	}
+
+	protected static T Get<T> (string name) where T : Component {
+		return Host.Find (name).GetComponent<T> ();
+	}
+
+	protected static string SpriteOf (string name) {
+		return Get<tk2dSprite> (name).GetCurrentSpriteDef ().name;
+	}
+}
