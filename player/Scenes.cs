@@ -10,6 +10,7 @@ public static partial class Scenes {
 
 	public static void Register () {
 		Host.Register ("Title", Title);
+		RegisterStages ();
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class BarManager : MonoBehaviour {
 	void Start ()
 	{
 			// Extra vertical offset for the bottom bar, used only in modes 2 and 3.
-			tool_margin = PlayerPrefs.GetFloat("toolPos", 0.0f);
+			tool_margin = PlayerPrefs.GetInt("toolpos", 0);
 
 			AdGo();
 	}

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The "Ad" object's manager: which ads are showing; a scene move takes them all down.
+// The "Ad" object's manager: which ads are showing, and how many scene moves it was told of.
 public class AdManager : MonoBehaviour
 {
 	public readonly HashSet<string> Showing = new HashSet<string>();
@@ -19,7 +19,7 @@ public class AdManager : MonoBehaviour
 	public void AdHideIcon2() { Show("Icon2", false); }
 	public void AdShowBigBanner() { Show("BigBanner", true); }
 	public void AdHideBigBanner() { Show("BigBanner", false); }
-	public void SceanMove() { SceneMoves++; Showing.Clear(); }
+	public void SceanMove() { SceneMoves++; }
 }
 
 public class AdEscapeWall : MonoBehaviour

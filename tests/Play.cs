@@ -26,6 +26,19 @@ public abstract class Play : IDisposable {
 		Host.Step (2);
 	}
 
+	/// <summary>
+	/// A stage from its start, its opening lines tapped through and the dialogue close-up closed.
+	/// </summary>
+	protected static void PlayStage (int number, int lines) {
+		Start ("st" + number);
+		for (int i = 0; i < lines; i++) Tap ("btn_serifutap");
+		Tap ("UpscreenCloseBtn");
+	}
+
+	protected static void Taps (params string[] names) {
+		foreach (string name in names) Tap (name);
+	}
+
 	protected static void Tap (string name) {
 		Assert.True (Host.Tap (name), "nothing to tap at " + name);
 	}
@@ -36,6 +49,15 @@ public abstract class Play : IDisposable {
 
 	protected static T Get<T> (string name) where T : Component {
 		return Host.Find (name).GetComponent<T> ();
+	}
+
+	protected static Vector3 At (string name) {
+		return Host.Find (name).transform.position;
+	}
+
+	protected static bool Shown (string name) {
+		GameObject obj = Host.Find (name);
+		return obj != null && obj.activeInHierarchy;
 	}
 
 	protected static string SpriteOf (string name) {
