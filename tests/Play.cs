@@ -43,6 +43,18 @@ public abstract class Play : IDisposable {
 		Assert.True (Host.Tap (name), "nothing to tap at " + name);
 	}
 
+	/// <summary>
+	/// A message as a scene's button sends it, then a frame, as the player does.
+	/// </summary>
+	protected static void Send (string name, string message, object value) {
+		Host.Send (name, message, value);
+		Host.Step (1);
+	}
+
+	protected static float Alpha (string name) {
+		return Get<tk2dSprite> (name).color.a;
+	}
+
 	protected static GameObject Obj (string name) {
 		return Host.Find (name);
 	}
