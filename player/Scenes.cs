@@ -110,6 +110,19 @@ public static partial class Scenes {
 		TitleEfect effect = Script<TitleEfect> ("TitleEfect");
 		effect.ManSprite = new[] { Sprite ("TitleMan1", "title_man_1", null, false), Sprite ("TitleMan2", "title_man_2", null, false), Sprite ("TitleMan3", "title_man_3", null, false) };
 		effect.EffectFlg = new bool[3];
+		effect.gameObject.AddComponent<DestroyMyself> ().TE = effect;
+		Sprite ("Gradiant", "title_gradiant", null, false).gameObject.AddComponent<Gradiant> ();
+		Script<ANDPushNotification> ("ANDPushNotification");
+		Script<GameManager> ("GameManager");
+		Script<StartBtn> ("StartBtn");
+		Script<Btn_title> ("Btn_title");
+		PartyMove party = Script<PartyMove> ("PartyMove");
+		party.MomotarouSprite = Sprite ("Momotarou", "momotarou", party.gameObject, false);
+		party.PartySprite = new tk2dSprite[3];
+		for (int i = 0; i < 3; i++) {
+			party.PartySprite [i] = Sprite ("Party" + (i + 1), "party_" + (i + 1), party.gameObject, false);
+			party.PartySprite [i].transform.localPosition = new Vector3 (-100f * (i + 1), 0f, 0f);
+		}
 	}
 
 	static void Opening () {
@@ -147,6 +160,12 @@ public static partial class Scenes {
 		select.ExtraStageTextObj = Sprite ("ExtraStageText", "extra_stage_text", null, false).gameObject;
 		select.ExtraStageTextObj.renderer.enabled = false;
 		Button ("btn_home", null);
+
+		// The paging strip and its two direction buttons, hidden at the ends.
+		SelectViewBtnMaster paging = Script<SelectViewBtnMaster> ("SelectViewBtnMaster");
+		paging.SelectView = Obj ("SelectView", null);
+		paging.Stage = Obj ("StageStrip", paging.SelectView);
+		paging.Direction = new[] { Hidden (Button ("SelectPrev", null)), Button ("SelectNext", null) };
 
 		BarManager bar = Script<BarManager> ("BarManager");
 		bar.BottomBar = Obj ("BottomBar", null);
