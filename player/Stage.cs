@@ -45,7 +45,7 @@ public static partial class Scenes {
 	}
 
 	static void RegisterStages () {
-		StageParts [1] = Stage1;
+		RegisterStageParts ();
 		for (int i = 1; i <= 30; i++) {
 			int stage = i;
 			Host.Register ("st" + stage, () => Stage (stage));

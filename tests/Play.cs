@@ -35,6 +35,25 @@ public abstract class Play : IDisposable {
 		Tap ("UpscreenCloseBtn");
 	}
 
+	/// <summary>
+	/// The keys of a code on the keypad, then OkBtn.
+	/// </summary>
+	protected static void Enter (string code) {
+		foreach (char digit in code) Tap ("Btn" + digit);
+		Tap ("OkBtn");
+	}
+
+	/// <summary>
+	/// The door's slide ends, the clear is tapped, and the stage is saved.
+	/// </summary>
+	protected static void ClearStage (int number) {
+		Assert.False (Host.Tap ("ClearObj"));
+		Host.Wait (0.6f);
+		Tap ("ClearObj");
+		Assert.Equal (1, PlayerPrefs.GetInt ("StageNo" + number));
+		Assert.True (Shown ("Joint"));
+	}
+
 	protected static void Taps (params string[] names) {
 		foreach (string name in names) Tap (name);
 	}
