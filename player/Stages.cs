@@ -17,6 +17,23 @@ public static partial class Scenes {
 		StageParts [8] = (manager, scene) => { Keypad (manager, scene, 10); scene.CloseUp ("MemoSS", 4); };
 		StageParts [9] = Stage9;
 		StageParts [10] = (manager, scene) => { Keypad (manager, scene, 10); scene.CloseUp ("MemoSS", 4); };
+		StageParts [11] = Stage11;
+		StageParts [12] = Stage12;
+		StageParts [13] = (manager, scene) => { Keypad (manager, scene, 10); scene.CloseUp ("MemoSS", 4); };
+		StageParts [14] = Stage14;
+		StageParts [15] = Stage15;
+		StageParts [16] = Stage16;
+		StageParts [17] = (manager, scene) => {
+			Keypad (manager, scene, 10);
+			foreach (string name in new[] { "Ankou", "Octpus1", "Octpus2" }) Button (name, scene.Rooms [1]);
+		};
+		StageParts [18] = (manager, scene) => {
+			Keypad (manager, scene, 7);
+			scene.CloseUp ("Memo1SS", 3);
+			scene.CloseUp ("Memo2SS", 4);
+		};
+		StageParts [19] = Stage19;
+		StageParts [20] = Stage20;
 	}
 
 	static void Stage1 (MonoBehaviour manager, StageScene scene) {
@@ -111,5 +128,106 @@ public static partial class Scenes {
 		foreach (GameObject area in st.SwipeAreaObj) area.collider.enabled = false;
 		st.DirSprite = new[] { Faded ("DirLeft", "st9_arrow_left", scene.Door), Faded ("DirRight", "st9_arrow_right", scene.Door) };
 		st.ClearObj = GameObject.Find ("ClearObj");
+	}
+
+	static void Stage11 (MonoBehaviour manager, StageScene scene) {
+		Keypad (manager, scene, 10);
+		((ManagerSt11)manager).MemoSSObj = new[] { Hidden (Button ("MemoSS1", scene.Rooms [3])), Hidden (Button ("MemoSS2", scene.Rooms [2])) };
+	}
+
+	static void Stage12 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt12 st = (ManagerSt12)manager;
+		st.Item1Obj = scene.Item (1, "st1_key", scene.Rooms [4], false);
+		st.SunayamaNumSprite = Faded ("SunayamaNum", "st12_sunayama_num", scene.CloseUp ("SunayamaSS", 3));
+		st.ZabutonBaseObj = new GameObject[4];
+		GameObject[][] layers = new GameObject[4][];
+		int[] start = { 1, 3, 2, 4 };
+		for (int i = 0; i < 4; i++) {
+			st.ZabutonBaseObj [i] = Button ("Zabuton" + (i + 1), scene.Rooms [4]);
+			layers [i] = new GameObject[5];
+			for (int layer = 0; layer < 5; layer++) {
+				layers [i] [layer] = Sprite ("Zabuton" + (i + 1) + "_" + (layer + 1), "st12_zabuton", st.ZabutonBaseObj [i], false).gameObject;
+				layers [i] [layer].renderer.enabled = layer < start [i];
+			}
+		}
+		st.Z1Obj = layers [0];
+		st.Z2Obj = layers [1];
+		st.Z3Obj = layers [2];
+		st.Z4Obj = layers [3];
+	}
+
+	static void Stage14 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt14 st = (ManagerSt14)manager;
+		Keypad (manager, scene, 10);
+		st.Item1Obj = scene.Item (1, "st4_box_key", scene.Rooms [3], true);
+		st.Item1Obj.collider.enabled = false;
+		st.Box3Sprite = Sprite ("3_Box_close", "3_box_close", scene.Rooms [2], true);
+		st.Item2Obj = scene.Item (2, "st14_butai_picture_memo_up", st.Box3Sprite.gameObject, false);
+		GameObject picture = Button ("PictureUp", scene.Rooms [4]);
+		st.MemoUpObj = Sprite ("MemoUp", "st14_butai_picture_memo", picture, false).gameObject;
+		st.MemoUpObj.renderer.enabled = false;
+		Button ("Koshimino", scene.Rooms [4]);
+		Button ("CurseBox", scene.Rooms [5]);
+	}
+
+	static void Stage15 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt15 st = (ManagerSt15)manager;
+		scene.Door.collider.enabled = false;
+		st.FakeDoorObj = new GameObject[4];
+		for (int i = 0; i < 4; i++) st.FakeDoorObj [i] = Button ("Door" + (i + 1), scene.Door);
+		GameObject pad = scene.CloseUp ("TenkeySS", 0);
+		st.TenkeyHoleObj = Button ("TenkeyKeyHole", pad);
+		st.TenkeyHoleObj.collider.enabled = false;
+		st.TenkeyLampSprite = Sprite ("TenkeyLamp", "tenkey_off", pad, false);
+		st.Item1Obj = scene.Item (1, "st1_key", scene.Rooms [0], false);
+	}
+
+	static void Stage16 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt16 st = (ManagerSt16)manager;
+		st.Item1Obj = scene.Item (1, "st16_zoukin", scene.Rooms [2], true);
+		st.Item1Obj.collider.enabled = false;
+		st.YogoreSprite = Sprite ("Yogore", "st16_yogore", scene.Rooms [5], true);
+		GameObject box = scene.CloseUp ("St16_Box", 4);
+		st.Box3Sprite = Sprite ("3_Box_close", "3_box_close", box, true);
+		st.BoxBtnSprite = new[] { Sprite ("Btn1", "st16_btn_1", box, true), Sprite ("Btn2", "st16_btn_2", box, true) };
+		st.BoxLampSprite = Sprite ("BoxLamp", "tenkey_off", box, false);
+		st.Item2Obj = scene.Item (2, "st16_magic_hand", box, false);
+		st.Item3Obj = scene.Item (3, "st1_key", scene.Rooms [1], true);
+		st.Item3Obj.collider.enabled = false;
+	}
+
+	static void Stage19 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt19 st = (ManagerSt19)manager;
+		Keypad (manager, scene, 10);
+		st.OtohimeObj = Hidden (Sprite ("Otohime", "st19_otohime", null, false).gameObject);
+		st.OtohimeFaceSprite = Sprite ("OtohimeFace", "otohime_normal", st.OtohimeObj, false);
+		st.Box3Sprite = Sprite ("3_Box_close", "3_box_close", scene.Rooms [2], true);
+		st.Memo3SSObj = Hidden (scene.CloseUp ("Memo3SS", 2));
+		st.Memo4SSObj = scene.CloseUp ("Memo4SS", 3);
+		st.Memo4SSObj.collider.enabled = false;
+		scene.CloseUp ("Memo1SS", 4);
+		scene.CloseUp ("Memo2SS", 5);
+	}
+
+	static void Stage20 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt20 st = (ManagerSt20)manager;
+		st.TamatebakoSSObj = scene.CloseUp ("TamateBakoSS", 4);
+		st.TamatebakoSSObj.GetComponent<tk2dSprite> ().SetSprite ("st20_tamatebako_tenkey_ss");
+		st.ColorSprite = new tk2dSprite[3];
+		st.BtnObj = new GameObject[3];
+		for (int i = 0; i < 3; i++) {
+			st.BtnObj [i] = Button ("Btn" + (i + 1), st.TamatebakoSSObj);
+			st.ColorSprite [i] = Sprite ("Color" + (i + 1), "st20_tenkey_0", st.TamatebakoSSObj, false);
+		}
+		st.OkBtnObj = Button ("OkBtn", st.TamatebakoSSObj);
+		st.TenkeyLampSprite = Sprite ("TenkeyLamp", "tenkey_off", st.TamatebakoSSObj, false);
+		scene.Item (1, "st20_memo_item_ss", scene.Rooms [3], true);
+		st.MemoUpSprite = Sprite ("MemoUp", "st20_memo", scene.Rooms [2], true);
+		st.OtohimeObj = Hidden (Button ("Otohime", null));
+		st.WhiteBgSprite = Faded ("WhiteBg", "white", null);
+		st.JijiiSprite = Sprite ("Jijii", "st20_jijii", scene.Rooms [0], true);
+		st.JijiiSprite.gameObject.SetActive (false);
+		st.Item3Obj = Sprite ("Item3", "st1_key", st.JijiiSprite.gameObject, true);
+		st.Item3Obj.gameObject.SetActive (false);
 	}
 }

@@ -54,6 +54,37 @@ public abstract class Play : IDisposable {
 		Assert.True (Shown ("Joint"));
 	}
 
+	/// <summary>
+	/// Tilts alternately right and left, a frame each, then levels the phone.
+	/// </summary>
+	protected static void Shake (int times) {
+		for (int i = 0; i < times; i++) {
+			Host.Tilt (i % 2 == 0 ? 1f : -1f, 0f, 0f);
+			Host.Step (1);
+		}
+		Host.Tilt (0f, 0f, 0f);
+	}
+
+	/// <summary>
+	/// A keypad stage: the opening lines, the door opens the keypad, a wrong code locks the keys for
+	/// a second, the right one lights the lamp, and the door then opens.
+	/// </summary>
+	protected static void KeypadStage (int number, int lines, string wrong, string right) {
+		PlayStage (number, lines);
+		Tap ("Door");
+		Assert.Equal ("TenkeySS", Get<BtnManager> ("BtnManager").UpScreenNameString);
+		Assert.Equal ("st_tenkey_tap", SpriteOf ("Serifu"));
+		Enter (wrong);
+		Assert.Equal ("tenkey_notclear", SpriteOf ("TenkeyLamp"));
+		Assert.False (Host.Tap ("Btn1"));
+		Host.Wait (1.1f);
+		Assert.Equal ("tenkey_off", SpriteOf ("TenkeyLamp"));
+		Taps ("Btn" + right [0], "Btn0", "ClearBtn", "ClearBtn");
+		Enter (right);
+		Assert.Equal ("tenkey_clear", SpriteOf ("TenkeyLamp"));
+		Assert.Equal ("st_tenkey_clear", SpriteOf ("Serifu"));
+	}
+
 	protected static void Taps (params string[] names) {
 		foreach (string name in names) Tap (name);
 	}

@@ -4,14 +4,6 @@ using Xunit;
 
 public class Stage1To10Tests : Play {
 
-	static void Shake (int times) {
-		for (int i = 0; i < times; i++) {
-			Host.Tilt (i % 2 == 0 ? 1f : -1f, 0f, 0f);
-			Host.Step (1);
-		}
-		Host.Tilt (0f, 0f, 0f);
-	}
-
 	[Fact]
 	public void Stage2ShakesTheBottleOpen () {
 		PlayStage (2, 1);
@@ -64,26 +56,6 @@ public class Stage1To10Tests : Play {
 		Assert.Equal ("st_memo", SpriteOf ("Serifu"));
 		Taps ("UpscreenCloseBtn", "UseItem1", "Door");
 		ClearStage (4);
-	}
-
-	/// <summary>
-	/// A keypad stage: the opening lines, the door opens the keypad, a wrong code locks the keys for
-	/// a second, the right one lights the lamp, and the door then opens.
-	/// </summary>
-	static void KeypadStage (int number, int lines, string wrong, string right) {
-		PlayStage (number, lines);
-		Tap ("Door");
-		Assert.Equal ("TenkeySS", Get<BtnManager> ("BtnManager").UpScreenNameString);
-		Assert.Equal ("st_tenkey_tap", SpriteOf ("Serifu"));
-		Enter (wrong);
-		Assert.Equal ("tenkey_notclear", SpriteOf ("TenkeyLamp"));
-		Assert.False (Host.Tap ("Btn1"));
-		Host.Wait (1.1f);
-		Assert.Equal ("tenkey_off", SpriteOf ("TenkeyLamp"));
-		Taps ("Btn" + right [0], "Btn0", "ClearBtn", "ClearBtn");
-		Enter (right);
-		Assert.Equal ("tenkey_clear", SpriteOf ("TenkeyLamp"));
-		Assert.Equal ("st_tenkey_clear", SpriteOf ("Serifu"));
 	}
 
 	[Fact]
