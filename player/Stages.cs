@@ -34,6 +34,16 @@ public static partial class Scenes {
 		};
 		StageParts [19] = Stage19;
 		StageParts [20] = Stage20;
+		StageParts [21] = Stage21;
+		StageParts [22] = Stage22;
+		StageParts [23] = Stage23;
+		StageParts [24] = Stage24;
+		StageParts [25] = Stage25;
+		StageParts [26] = Stage26;
+		StageParts [27] = Stage27;
+		StageParts [28] = Stage28;
+		StageParts [29] = Stage29;
+		StageParts [30] = Stage30;
 	}
 
 	static void Stage1 (MonoBehaviour manager, StageScene scene) {
@@ -229,5 +239,193 @@ public static partial class Scenes {
 		st.JijiiSprite.gameObject.SetActive (false);
 		st.Item3Obj = Sprite ("Item3", "st1_key", st.JijiiSprite.gameObject, true);
 		st.Item3Obj.gameObject.SetActive (false);
+	}
+
+	/// <summary>
+	/// A close-up of dials: buttons named prefix+1.., their number sprites, an OK button and a lamp.
+	/// </summary>
+	static GameObject[] Dials (GameObject box, string prefix, int count, string okName, out tk2dSprite[] fonts, out GameObject ok, out tk2dSprite lamp) {
+		GameObject[] buttons = new GameObject[count];
+		fonts = new tk2dSprite[count];
+		for (int i = 0; i < count; i++) {
+			buttons [i] = Button (prefix + (i + 1), box);
+			fonts [i] = Sprite (prefix + "Font" + (i + 1), "dial_0", box, false);
+		}
+		ok = Button (okName, box);
+		lamp = Sprite (prefix + "Lamp", "tenkey_off", box, false);
+		return buttons;
+	}
+
+	static void Stage21 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt21 st = (ManagerSt21)manager;
+		scene.Item (1, "st21_candle_1", scene.Rooms [2], true);
+		scene.Item (2, "st21_candle_2", scene.Rooms [5], true).collider.enabled = false;
+		Button ("6_LantanLeft", scene.Rooms [5]);
+		Button ("6_LantanRight", scene.Rooms [5]);
+		st.ShadowSprite = Sprite ("Shadow", "st21_shadow", scene.Rooms [3], true);
+		st.ShadowSprite.collider.enabled = false;
+		st.RatSprite = new tk2dSprite[3];
+		st.RatAnime = new tk2dSpriteAnimator[3];
+		for (int i = 0; i < 3; i++) {
+			st.RatSprite [i] = Sprite ("Rat" + (i + 1), "st21_rat", scene.Rooms [3], false);
+			st.RatSprite [i].renderer.enabled = false;
+			st.RatAnime [i] = st.RatSprite [i].gameObject.AddComponent<tk2dSpriteAnimator> ();
+		}
+		GameObject pad = scene.CloseUp ("TenkeySS", 0);
+		st.BtnSprite = new[] { Sprite ("Btn1", "st21_btn_1", pad, true), Sprite ("Btn2", "st21_btn_2", pad, true), Sprite ("Btn3", "st21_btn_3", pad, true) };
+		st.EnterBtnSprite = Sprite ("OkBtn", "tenkey_ok_btn", pad, true);
+		st.TenkeyLampSprite = Sprite ("TenkeyLamp", "tenkey_off", pad, false);
+	}
+
+	static void Stage22 (MonoBehaviour manager, StageScene scene) {
+		Keypad (manager, scene, 10);
+		scene.Item (1, "st22_water_bin", scene.Rooms [1], true);
+		((ManagerSt22)manager).MakimonoSprite = Faded ("Makimono", "st22_makimono", Button ("MakimonoUp", scene.Rooms [4]));
+	}
+
+	static void Stage23 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt23 st = (ManagerSt23)manager;
+		st.TenkeyBtnSSObj = Sprite ("TenkeyBtnSS", "st20_tamatebako_tenkey_btn", scene.Item (1, "st20_tamatebako_tenkey_btn", scene.Rooms [1], true), false).gameObject;
+		st.TenkeyOkBtnSSObj = Sprite ("TenkeyOkBtnSS", "tenkey_ok", scene.Item (2, "tenkey_ok", scene.Rooms [4], true), false).gameObject;
+		Button ("Memo1", scene.Rooms [3]);
+		Button ("Memo2", scene.Rooms [5]);
+		GameObject box = scene.CloseUp ("3_Box_close", 2);
+		st.BoxSprite = box.GetComponent<tk2dSprite> ();
+		tk2dSprite[] fonts;
+		GameObject ok;
+		tk2dSprite lamp;
+		st.TenkeyBtnObj = Dials (box, "Btn", 4, "OkBtn", out fonts, out ok, out lamp);
+		st.TenkeyFontSprite = fonts;
+		st.TenkeyOkBtnObj = ok;
+		st.TenkeyLampSprite = lamp;
+		foreach (GameObject dial in st.TenkeyBtnObj) dial.collider.enabled = false;
+		ok.collider.enabled = false;
+		st.BtnAbsentObj = Button ("AbsentBase1", box);
+		st.OkBtnAbsentObj = Button ("AbsentBase2", box);
+		st.BtnObj = Sprite ("PlacedBtn", "st20_tamatebako_tenkey_btn", box, false).gameObject;
+		st.OkBtnObj = Sprite ("PlacedOkBtn", "tenkey_ok", box, false).gameObject;
+		st.BtnObj.renderer.enabled = st.OkBtnObj.renderer.enabled = false;
+		st.Item3Obj = scene.Item (3, "st1_key", box, false);
+	}
+
+	static void Stage24 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt24 st = (ManagerSt24)manager;
+		GameObject box = scene.CloseUp ("3_Box_close", 2);
+		st.Box3Sprite = box.GetComponent<tk2dSprite> ();
+		st.BoxBtnSprite = new[] { Sprite ("Btn1", "st24_btn_1", box, true), Sprite ("Btn2", "st24_btn_2", box, true) };
+		st.BoxLampSprite = Sprite ("BoxLamp", "tenkey_off", box, false);
+		st.MemoObj = Hidden (Button ("MemoSS", box));
+		st.BinObj = new[] { Sprite ("Bin", "st24_bin", scene.Rooms [2], false).gameObject, Hidden (Sprite ("BinBroken", "st24_bin_broken", scene.Rooms [2], false).gameObject) };
+		st.LightObj = Sprite ("Light", "st24_light", scene.Rooms [2], false).gameObject;
+		st.Item1Obj = scene.Item (1, "st1_key", scene.Rooms [2], false);
+	}
+
+	static void Stage25 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt25 st = (ManagerSt25)manager;
+		st.Item1Obj = scene.Item (1, "st25_matti", scene.Rooms [3], true);
+		st.Item1Obj.collider.enabled = false;
+		st.LantanSSObj = new[] { scene.CloseUp ("1_LantanLeft", 0), scene.CloseUp ("1_LantanRight", 0) };
+		st.LantanHoleSSSprite = new[] { Sprite ("HoleLeft", "st25_hole", st.LantanSSObj [0], true), Sprite ("HoleRight", "st25_hole", st.LantanSSObj [1], true) };
+		st.LantanOpenSSObj = new[] { Hidden (Sprite ("LantanOpenLeft", "st25_lantern_open", scene.Rooms [0], false).gameObject), Hidden (Sprite ("LantanOpenRight", "st25_lantern_open", scene.Rooms [0], false).gameObject) };
+		scene.Item (2, "st1_key", st.LantanOpenSSObj [1], true);
+	}
+
+	static void Stage26 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt26 st = (ManagerSt26)manager;
+		st.Item1Obj = scene.Item (1, "st26_memo", scene.Rooms [4], true);
+		st.Item1Obj.collider.enabled = false;
+		st.MakimonoSSObj = scene.CloseUp ("Makimono", 2);
+		st.MakimonoSSObj.collider.enabled = false;
+		Button ("MakimonoUp", st.MakimonoSSObj);
+		st.MemoUpObj = Sprite ("MemoUp", "st26_memo_up", st.MakimonoSSObj, false).gameObject;
+		st.MemoUpObj.renderer.enabled = false;
+		st.TurtleSSObj = Hidden (Obj ("TurtleSS", scene.Rooms [1]));
+		Button ("TurtleUp", st.TurtleSSObj);
+		GameObject box = scene.CloseUp ("3_Box_close", 3);
+		st.BoxSprite = box.GetComponent<tk2dSprite> ();
+		tk2dSprite[] fonts;
+		GameObject ok;
+		tk2dSprite lamp;
+		st.TenkeyBtnObj = Dials (box, "Btn", 5, "OkBtn", out fonts, out ok, out lamp);
+		st.TenkeyFontSprite = fonts;
+		st.TenkeyOkBtnObj = ok;
+		st.TenkeyLampSprite = lamp;
+		st.Item2Obj = scene.Item (2, "st1_key", box, false);
+	}
+
+	static void Stage27 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt27 st = (ManagerSt27)manager;
+		Keypad (manager, scene, 10);
+		scene.Item (1, "st4_box_key", scene.Rooms [1], true);
+		st.Box3Sprite = Sprite ("3_Box_close", "3_box_close", scene.Rooms [2], true);
+		st.MakimonoObj = Hidden (Button ("Makimono", st.Box3Sprite.gameObject));
+		Button ("Memo", scene.Rooms [4]);
+	}
+
+	static void Stage28 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt28 st = (ManagerSt28)manager;
+		Keypad (manager, scene, 10);
+		st.KakejikuTenkeySSObj = scene.CloseUp ("KakejikuTenkey", 2);
+		tk2dSprite[] fonts;
+		GameObject ok;
+		tk2dSprite lamp;
+		st.KakejikuTenkeyBtnObj = Dials (st.KakejikuTenkeySSObj, "KakejikuBtn", 5, "KakejikuOkBtn", out fonts, out ok, out lamp);
+		st.KakejikuTenkeyFontSprite = fonts;
+		st.KakejikuTenkeyOkBtnObj = ok;
+		st.KakejikuTenkeyLampSprite = lamp;
+		st.KakejikuSSObj = GameObject.Find ("3_Kakejiku");
+		st.KakejikuSSObj.collider.enabled = false;
+		st.PoraroidObj = scene.Item (1, "st28_polaroid", scene.Rooms [2], true);
+		st.PoraroidObj.collider.enabled = false;
+		st.KabinObj = Button ("Kabin", scene.Rooms [3]);
+		st.PhotoObj = Hidden (Button ("Photo", st.KabinObj));
+		for (int i = 1; i <= 5; i++) Button ("Fish" + i, scene.Rooms [1]);
+	}
+
+	static void Stage29 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt29 st = (ManagerSt29)manager;
+		Keypad (manager, scene, 10);
+		GameObject box = scene.CloseUp ("Box", 2);
+		st.BoxSprite = box.GetComponent<tk2dSprite> ();
+		tk2dSprite[] fonts;
+		GameObject ok;
+		tk2dSprite lamp;
+		st.BoxTenkeyBtnObj = Dials (box, "BoxBtn", 4, "BoxOkBtn", out fonts, out ok, out lamp);
+		st.BoxTenkeyFontSprite = fonts;
+		st.BoxTenkeyOkBtnObj = ok;
+		st.BoxTenkeyLampSprite = lamp;
+		st.JewelObj = Hidden (Button ("Jewel", box));
+		st.MemoObj = Button ("Memo1", scene.Rooms [3]);
+		st.MemoObj.collider.enabled = false;
+	}
+
+	static void Stage30 (MonoBehaviour manager, StageScene scene) {
+		ManagerSt30 st = (ManagerSt30)manager;
+		GameObject box = scene.CloseUp ("3_Box_close", 2);
+		st.BoxSprite = box.GetComponent<tk2dSprite> ();
+		tk2dSprite[] fonts;
+		GameObject ok;
+		tk2dSprite lamp;
+		st.BoxTenkeyBtnObj = Dials (box, "BoxBtn", 4, "BoxOkBtn", out fonts, out ok, out lamp);
+		st.BoxTenkeyFontSprite = fonts;
+		st.BoxTenkeyOkBtnObj = ok;
+		st.BoxTenkeyLampSprite = lamp;
+		st.MemoObj = Button ("Memo1", scene.Rooms [3]);
+		st.MemoObj.collider.enabled = false;
+		st.Item3Obj = scene.Item (3, "st30_star_black", box, false);
+		st.StarSprite = new[] { scene.Item (1, "st30_star_pink", scene.Rooms [1], true).GetComponent<tk2dSprite> (), scene.Item (2, "st30_star_yellow", scene.Rooms [5], true).GetComponent<tk2dSprite> (), st.Item3Obj.GetComponent<tk2dSprite> () };
+
+		st.DynamiteSSObj = scene.CloseUp ("Dynamite", 4);
+		st.DynamiteTenkeySSSprite = Sprite ("DynamiteTenkey", "st30_tenkey", st.DynamiteSSObj, false);
+		st.StarBtnSprite = new tk2dSprite[3];
+		for (int i = 0; i < 3; i++) st.StarBtnSprite [i] = Sprite ("Star" + (i + 1), "st30_star_grey", st.DynamiteSSObj, true);
+		st.DynamiteOkBtnSprite = Sprite ("DynamiteOkBtn", "tenkey_ok_btn", st.DynamiteSSObj, true);
+		st.DynamiteOkBtnSprite.collider.enabled = false;
+		st.DynamiteLampSprite = Sprite ("DynamiteLamp", "tenkey_off", st.DynamiteSSObj, false);
+		st.DynamiteSwitchSprite = Sprite ("Switch", "st30_switch", scene.Rooms [4], true);
+		st.DynamiteSwitchSprite.collider.enabled = false;
+		st.RockSprite = Sprite ("Rock", "st30_rock", scene.Rooms [0], false);
+		st.RockBreakSprite = Sprite ("RockBreak", "st30_rock_break", scene.Rooms [0], false);
+		st.RockBreakSprite.renderer.enabled = false;
 	}
 }

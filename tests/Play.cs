@@ -32,7 +32,7 @@ public abstract class Play : IDisposable {
 	protected static void PlayStage (int number, int lines) {
 		Start ("st" + number);
 		for (int i = 0; i < lines; i++) Tap ("btn_serifutap");
-		Tap ("UpscreenCloseBtn");
+		if (lines > 0) Tap ("UpscreenCloseBtn");
 	}
 
 	/// <summary>
@@ -66,14 +66,22 @@ public abstract class Play : IDisposable {
 	}
 
 	/// <summary>
-	/// A keypad stage: the opening lines, the door opens the keypad, a wrong code locks the keys for
-	/// a second, the right one lights the lamp, and the door then opens.
+	/// A keypad stage: the opening lines, then the keypad.
 	/// </summary>
 	protected static void KeypadStage (int number, int lines, string wrong, string right) {
 		PlayStage (number, lines);
+		DoorKeypad (number, wrong, right);
+	}
+
+	/// <summary>
+	/// The door opens the keypad, a wrong code locks the keys for a second, the right one lights the
+	/// lamp. Stages 21..30 speak in the mermaid's lines, but for 27.
+	/// </summary>
+	protected static void DoorKeypad (int number, string wrong, string right) {
+		string voice = number > 20 && number != 27 ? "st_o_" : "st_";
 		Tap ("Door");
 		Assert.Equal ("TenkeySS", Get<BtnManager> ("BtnManager").UpScreenNameString);
-		Assert.Equal ("st_tenkey_tap", SpriteOf ("Serifu"));
+		Assert.Equal (voice + "tenkey_tap", SpriteOf ("Serifu"));
 		Enter (wrong);
 		Assert.Equal ("tenkey_notclear", SpriteOf ("TenkeyLamp"));
 		Assert.False (Host.Tap ("Btn1"));
@@ -82,7 +90,14 @@ public abstract class Play : IDisposable {
 		Taps ("Btn" + right [0], "Btn0", "ClearBtn", "ClearBtn");
 		Enter (right);
 		Assert.Equal ("tenkey_clear", SpriteOf ("TenkeyLamp"));
-		Assert.Equal ("st_tenkey_clear", SpriteOf ("Serifu"));
+		Assert.Equal (voice + "tenkey_clear", SpriteOf ("Serifu"));
+	}
+
+	/// <summary>
+	/// A name tapped again and again.
+	/// </summary>
+	protected static void Repeat (string name, int times) {
+		for (int i = 0; i < times; i++) Tap (name);
 	}
 
 	protected static void Taps (params string[] names) {
