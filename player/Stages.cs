@@ -242,17 +242,20 @@ public static partial class Scenes {
 	}
 
 	/// <summary>
-	/// A close-up of dials: buttons named prefix+1.., their number sprites, an OK button and a lamp.
+	/// A close-up's dials: buttons named prefix+1.., their number sprites, an OK button and a lamp;
+	/// fills the Manager's fields named field+"BtnObj", "FontSprite", "OkBtnObj" and "LampSprite".
 	/// </summary>
-	static GameObject[] Dials (GameObject box, string prefix, int count, string okName, out tk2dSprite[] fonts, out GameObject ok, out tk2dSprite lamp) {
+	static GameObject[] Dials (MonoBehaviour manager, string field, GameObject box, string prefix, int count, string okName) {
 		GameObject[] buttons = new GameObject[count];
-		fonts = new tk2dSprite[count];
+		tk2dSprite[] fonts = new tk2dSprite[count];
 		for (int i = 0; i < count; i++) {
 			buttons [i] = Button (prefix + (i + 1), box);
 			fonts [i] = Sprite (prefix + "Font" + (i + 1), "dial_0", box, false);
 		}
-		ok = Button (okName, box);
-		lamp = Sprite (prefix + "Lamp", "tenkey_off", box, false);
+		Field (manager, field + "BtnObj", buttons);
+		Field (manager, field + "FontSprite", fonts);
+		Field (manager, field + "OkBtnObj", Button (okName, box));
+		Field (manager, field + "LampSprite", Sprite (prefix + "Lamp", "tenkey_off", box, false));
 		return buttons;
 	}
 
@@ -291,15 +294,8 @@ public static partial class Scenes {
 		Button ("Memo2", scene.Rooms [5]);
 		GameObject box = scene.CloseUp ("3_Box_close", 2);
 		st.BoxSprite = box.GetComponent<tk2dSprite> ();
-		tk2dSprite[] fonts;
-		GameObject ok;
-		tk2dSprite lamp;
-		st.TenkeyBtnObj = Dials (box, "Btn", 4, "OkBtn", out fonts, out ok, out lamp);
-		st.TenkeyFontSprite = fonts;
-		st.TenkeyOkBtnObj = ok;
-		st.TenkeyLampSprite = lamp;
-		foreach (GameObject dial in st.TenkeyBtnObj) dial.collider.enabled = false;
-		ok.collider.enabled = false;
+		foreach (GameObject dial in Dials (manager, "Tenkey", box, "Btn", 4, "OkBtn")) dial.collider.enabled = false;
+		st.TenkeyOkBtnObj.collider.enabled = false;
 		st.BtnAbsentObj = Button ("AbsentBase1", box);
 		st.OkBtnAbsentObj = Button ("AbsentBase2", box);
 		st.BtnObj = Sprite ("PlacedBtn", "st20_tamatebako_tenkey_btn", box, false).gameObject;
@@ -343,13 +339,7 @@ public static partial class Scenes {
 		Button ("TurtleUp", st.TurtleSSObj);
 		GameObject box = scene.CloseUp ("3_Box_close", 3);
 		st.BoxSprite = box.GetComponent<tk2dSprite> ();
-		tk2dSprite[] fonts;
-		GameObject ok;
-		tk2dSprite lamp;
-		st.TenkeyBtnObj = Dials (box, "Btn", 5, "OkBtn", out fonts, out ok, out lamp);
-		st.TenkeyFontSprite = fonts;
-		st.TenkeyOkBtnObj = ok;
-		st.TenkeyLampSprite = lamp;
+		Dials (manager, "Tenkey", box, "Btn", 5, "OkBtn");
 		st.Item2Obj = scene.Item (2, "st1_key", box, false);
 	}
 
@@ -366,13 +356,7 @@ public static partial class Scenes {
 		ManagerSt28 st = (ManagerSt28)manager;
 		Keypad (manager, scene, 10);
 		st.KakejikuTenkeySSObj = scene.CloseUp ("KakejikuTenkey", 2);
-		tk2dSprite[] fonts;
-		GameObject ok;
-		tk2dSprite lamp;
-		st.KakejikuTenkeyBtnObj = Dials (st.KakejikuTenkeySSObj, "KakejikuBtn", 5, "KakejikuOkBtn", out fonts, out ok, out lamp);
-		st.KakejikuTenkeyFontSprite = fonts;
-		st.KakejikuTenkeyOkBtnObj = ok;
-		st.KakejikuTenkeyLampSprite = lamp;
+		Dials (manager, "KakejikuTenkey", st.KakejikuTenkeySSObj, "KakejikuBtn", 5, "KakejikuOkBtn");
 		st.KakejikuSSObj = GameObject.Find ("3_Kakejiku");
 		st.KakejikuSSObj.collider.enabled = false;
 		st.PoraroidObj = scene.Item (1, "st28_polaroid", scene.Rooms [2], true);
@@ -387,13 +371,7 @@ public static partial class Scenes {
 		Keypad (manager, scene, 10);
 		GameObject box = scene.CloseUp ("Box", 2);
 		st.BoxSprite = box.GetComponent<tk2dSprite> ();
-		tk2dSprite[] fonts;
-		GameObject ok;
-		tk2dSprite lamp;
-		st.BoxTenkeyBtnObj = Dials (box, "BoxBtn", 4, "BoxOkBtn", out fonts, out ok, out lamp);
-		st.BoxTenkeyFontSprite = fonts;
-		st.BoxTenkeyOkBtnObj = ok;
-		st.BoxTenkeyLampSprite = lamp;
+		Dials (manager, "BoxTenkey", box, "BoxBtn", 4, "BoxOkBtn");
 		st.JewelObj = Hidden (Button ("Jewel", box));
 		st.MemoObj = Button ("Memo1", scene.Rooms [3]);
 		st.MemoObj.collider.enabled = false;
@@ -403,13 +381,7 @@ public static partial class Scenes {
 		ManagerSt30 st = (ManagerSt30)manager;
 		GameObject box = scene.CloseUp ("3_Box_close", 2);
 		st.BoxSprite = box.GetComponent<tk2dSprite> ();
-		tk2dSprite[] fonts;
-		GameObject ok;
-		tk2dSprite lamp;
-		st.BoxTenkeyBtnObj = Dials (box, "BoxBtn", 4, "BoxOkBtn", out fonts, out ok, out lamp);
-		st.BoxTenkeyFontSprite = fonts;
-		st.BoxTenkeyOkBtnObj = ok;
-		st.BoxTenkeyLampSprite = lamp;
+		Dials (manager, "BoxTenkey", box, "BoxBtn", 4, "BoxOkBtn");
 		st.MemoObj = Button ("Memo1", scene.Rooms [3]);
 		st.MemoObj.collider.enabled = false;
 		st.Item3Obj = scene.Item (3, "st30_star_black", box, false);
