@@ -81,6 +81,7 @@ public class StageTests : Play {
 		Assert.Equal (86f / 128f, Get<tk2dSprite> ("UseItem1").scale.x, 4);
 		Assert.Equal ("st1_fish_dishes", PlayerPrefs.GetString ("0"));
 		Taps ("St1_Octpus", "MermaidBtn", "OctpusUp");
+		Assert.Equal ("item_box_mermaid_on", SpriteOf ("MermaidBtn"));
 		Assert.Equal ("st1_octopus_tap_1", SpriteOf ("Serifu"));
 		Tap ("UseItem1");
 		Assert.Equal ("item_box_on", SpriteOf ("UseItemBox1"));
@@ -136,12 +137,19 @@ public class StageTests : Play {
 
 	[Fact]
 	public void TheFadeGoesFourWays () {
+		// Retry and next through the Joint's buttons; stages 20 and 30 tap next into 3 and 4.
 		string[] next = { "st1", "st2", "Ending", "ExtraResult" };
+		string[] button = { "btn_retry", "btn_next" };
 		foreach (string scene in next.Skip (1)) Host.Register (scene, () => new GameObject ("Empty"));
 		for (int mode = 1; mode <= 4; mode++) {
 			Start ("st1");
 			int loads = Host.Log.Count (line => line == "scene " + next [mode - 1]);
-			Host.Send ("NewFadeinAnime", "Fadeout", mode);
+			if (mode <= 2) {
+				Host.Find ("Joint").SetActive (true);
+				Tap (button [mode - 1]);
+			} else {
+				Host.Send ("NewFadeinAnime", "Fadeout", mode);
+			}
 			Host.Wait (1f);
 			Assert.Equal (next [mode - 1], Host.Scene);
 			Assert.Equal (loads + 1, Host.Log.Count (line => line == "scene " + next [mode - 1]));
