@@ -55,6 +55,19 @@ public static partial class Scenes {
 	}
 
 	/// <summary>
+	/// The bottom bar and the ad views BarManager places, over the banner it measures.
+	/// </summary>
+	static BarManager Bars () {
+		BarManager bar = Script<BarManager> ("BarManager");
+		bar.BottomBar = Obj ("BottomBar", null);
+		bar.AdWebViewIcon = Script<AdWebView> ("AdWebViewIcon").gameObject;
+		bar.AdViewTop = Script<AdWebView> ("AdViewTop").gameObject;
+		bar.AdViewBottom = Script<AdWebView> ("AdViewBottom").gameObject;
+		Sprite ("NendAdBanner", "nend_banner", null, false).transform.position = new Vector3 (0f, -416f, 0f);
+		return bar;
+	}
+
+	/// <summary>
 	/// The escape wall (an ad wall with its close button), the question wall with its buttons, and the
 	/// review popup with its tagged buttons, as Title, Result and ExtraResult hold them.
 	/// </summary>
@@ -167,12 +180,7 @@ public static partial class Scenes {
 		paging.Stage = Obj ("StageStrip", paging.SelectView);
 		paging.Direction = new[] { Hidden (Button ("SelectPrev", null)), Button ("SelectNext", null) };
 
-		BarManager bar = Script<BarManager> ("BarManager");
-		bar.BottomBar = Obj ("BottomBar", null);
-		bar.AdWebViewIcon = Script<AdWebView> ("AdWebViewIcon").gameObject;
-		bar.AdViewTop = Script<AdWebView> ("AdViewTop").gameObject;
-		bar.AdViewBottom = Script<AdWebView> ("AdViewBottom").gameObject;
-		Sprite ("NendAdBanner", "nend_banner", null, false).transform.position = new Vector3 (0f, -416f, 0f);
+		Bars ();
 	}
 
 	static void Ending () {

@@ -132,13 +132,7 @@ public static partial class Scenes {
 		Button ("BtnClose", wall);
 
 		// Ad bars, and pinch zoom on the tk2d camera.
-		BarManager bar = Script<BarManager> ("BarManager");
-		bar.BottomBar = Obj ("BottomBar", null);
-		bar.AdWebViewIcon = Script<AdWebView> ("AdWebViewIcon").gameObject;
-		bar.AdViewTop = Script<AdWebView> ("AdViewTop").gameObject;
-		bar.AdViewBottom = Script<AdWebView> ("AdViewBottom").gameObject;
-		bar.Toolarea = Script<Toolarea> ("Toolarea").gameObject;
-		Sprite ("NendAdBanner", "nend_banner", null, false).transform.position = new Vector3 (0f, -416f, 0f);
+		Bars ().Toolarea = Script<Toolarea> ("Toolarea").gameObject;
 		Script<StagePinch> ("StagePinch").Tk2dCamera = Script<tk2dCamera> ("tk2dCamera");
 
 		// The stage's own Manager: the fields every Manager has, then the stage's own parts.
