@@ -205,17 +205,17 @@ public static partial class Scenes {
 		result.ExtraSerifuSprite = new tk2dSprite[4];
 		for (int i = 0; i < 4; i++) result.ExtraSerifuSprite [i] = Faded ("ExtraSerifu" + (i + 1), "result_extra_" + (i + 1), null);
 		result.OtohimeObj = Hidden (Obj ("Otohime", null));
-		result.BtnObj = ResultButtons ("btn_extra");
+		result.BtnObj = ResultButtons ("btn_twitter", "btn_extra");
 		result.BtnObj [6] = Button ("BtnNext", null);
 	}
 
 	/// <summary>
 	/// The six buttons that come at the end of a result's story, hidden until then, and a seventh
-	/// place for the story's own button.
+	/// place for the story's own button. The tweet button takes the name of the way it tweets.
 	/// </summary>
-	static GameObject[] ResultButtons (string last) {
+	static GameObject[] ResultButtons (string tweet, string last) {
 		GameObject[] buttons = new GameObject[7];
-		string[] names = { "btn_home", "btn_twitter", "btn_line", "MoreApp", "Review", last };
+		string[] names = { "btn_home", tweet, "btn_line", "MoreApp", "Review", last };
 		for (int i = 0; i < 6; i++) {
 			buttons [i] = Hidden (Button (names [i], null));
 			if (names [i] == "Review") buttons [i].tag = "review";
@@ -240,7 +240,7 @@ public static partial class Scenes {
 		result.LastSerifuObj = Hidden (Obj ("LastSerifu", null));
 		result.LogoSprite = Faded ("Logo", "logo", null);
 		result.EndSerifu = new[] { Faded ("EndSerifu1", "end_serifu_1", null), Faded ("EndSerifu2", "end_serifu_2", null) };
-		GameObject[] buttons = ResultButtons ("btn_select");
+		GameObject[] buttons = ResultButtons ("tweet_btn", "btn_select");
 		result.BtnObj = new GameObject[7];
 		result.BtnObj [0] = Button ("BtnNext", null);
 		for (int i = 1; i < 7; i++) result.BtnObj [i] = buttons [i - 1];

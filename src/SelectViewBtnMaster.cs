@@ -19,10 +19,10 @@ public class SelectViewBtnMaster : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Scene names take the form "&lt;number&gt;st", so stage 3 loads "3st".
+	/// Scene names take the form "st&lt;number&gt;", so stage 3 loads "st3".
 	/// </summary>
 	private void SelectStageBtn(int stagenum){
-		Application.LoadLevel(stagenum + "st");
+		Application.LoadLevel("st" + stagenum);
 	}
 	
 	

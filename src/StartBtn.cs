@@ -19,6 +19,6 @@ public class StartBtn : MonoBehaviour {
 	IEnumerator StartGame()
 	{
 		yield return new WaitForSeconds(1.0f);
-		Application.LoadLevel("1st");
+		Application.LoadLevel("st1");
 	}
 }

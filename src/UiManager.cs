@@ -606,8 +606,9 @@ public class UiManager : MonoBehaviour {
 
                 EscapeWall.SetActive(false);
 
-                // JointObj is only cached in stage scenes, which is why only default hides it.
+                // JointObj and TweetPopUp are only cached in stage scenes, which is why only default hides them.
                 JointObj.SetActive(false);
+                TweetPopUp.SetActive(false);
 
                 break;
 

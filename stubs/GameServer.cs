@@ -1,8 +1,8 @@
 // Stand-in for the game's server (game-server.example, api.studio.example), answered in the process
 // through WebRequest.RegisterPrefix, so LoadXml's XmlReader.Create(url) and the game's WWW reach it
 // with no network. init_and.php returns the settings file init_and.xml kept beside this file; the
-// posting pages keep the fields posted to them; twitter/str_a.php makes a tweet text from the posted
-// point. Any other page is not found.
+// posting pages keep the fields posted to them and say each post; twitter/str_a.php makes a tweet
+// text from the posted point. Any other page is not found.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,6 +48,7 @@ namespace UnityHost
 			if (page.EndsWith("/clear_update.php") || page.EndsWith("/hint_update.php"))
 			{
 				Posts.Add(new KeyValuePair<string, Dictionary<string, string>>(page, fields));
+				UnityEngine.Engine.Say("post " + page.Substring(page.LastIndexOf('/') + 1) + " " + body);
 				return "ok";
 			}
 			if (page.EndsWith("/twitter/str_a.php"))

@@ -160,6 +160,9 @@ public class SceneTests : Play {
 		Host.Wait (5f);
 		Assert.False (Shown ("BtnNext") || Shown ("LastSerifu"));
 		Assert.InRange (Alpha ("EndSerifu2"), 1f, 1.05f);
-		Assert.True (new[] { "btn_home", "btn_twitter", "btn_line", "MoreApp", "Review", "btn_select" }.All (Shown));
+		Assert.True (new[] { "btn_home", "tweet_btn", "btn_line", "MoreApp", "Review", "btn_select" }.All (Shown));
+		Tap ("tweet_btn");
+		Host.Step (1);
+		Assert.StartsWith ("https://twitter.com/intent/tweet?&text=", Host.Opened.Last ());
 	}
 }

@@ -37,7 +37,7 @@ public class SmallScriptTests : Play {
 		Assert.Equal (0f, Obj ("StageStrip").transform.localPosition.x, 3);
 		Assert.False (Shown ("SelectPrev"));
 		Send ("SelectViewBtnMaster", "SelectStageBtn", 3);
-		Assert.Contains ("error Level '3st' (-1) couldn't be loaded because it has not been added to the build settings.", Host.Log);
+		Assert.Equal ("st3", Host.Scene);
 	}
 
 	[Fact]
@@ -77,16 +77,16 @@ public class SmallScriptTests : Play {
 	[Fact]
 	public void StartAndTitleButtonsLoadAfterTheirWait () {
 		Start ("Title");
-		Send ("StartBtn", "StartGame", null);
-		Host.Wait (0.9f);
-		Assert.DoesNotContain (Host.Log, line => line.Contains ("'1st'"));
-		Host.Wait (0.2f);
-		Assert.Contains ("error Level '1st' (-1) couldn't be loaded because it has not been added to the build settings.", Host.Log);
 		int loads = Host.Log.Count (line => line == "scene Title");
 		Send ("Btn_title", "StartTitle", null);
 		Host.Wait (0.9f);
 		Assert.Equal (loads, Host.Log.Count (line => line == "scene Title"));
 		Host.Wait (0.2f);
 		Assert.Equal (loads + 1, Host.Log.Count (line => line == "scene Title"));
+		Send ("StartBtn", "StartGame", null);
+		Host.Wait (0.9f);
+		Assert.Equal ("Title", Host.Scene);
+		Host.Wait (0.2f);
+		Assert.Equal ("st1", Host.Scene);
 	}
 }

@@ -10,7 +10,9 @@ public class StageUiTests : Play {
 		Start ("Title");
 		PlayerPrefs.SetInt ("MyScore", 40);
 		PlayStage (1, 2);
-		Taps ("BtnMenu", "tweet_close_btn");
+		Tap ("BtnMenu");
+		Assert.False (Shown ("TweetpopUp"));
+		Taps ("btn_twitter", "tweet_close_btn");
 		Assert.False (Host.Tap ("tweet_close_btn"));
 		Host.Wait (0.3f);
 		Assert.False (Shown ("TweetpopUp"));
