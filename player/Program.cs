@@ -5,23 +5,20 @@ using UnityEngine;
 using UnityHost;
 
 /// <summary>
-/// Starts the game at Title and plays it from typed commands, one a line, read from the arguments and
-/// then from standard input. It prints what the game does as it goes.
+/// Starts the game at Title and plays it from typed commands, one a line, read from standard input.
+/// It prints what the game does as it goes.
 /// </summary>
 public static class Program {
 
 	public const string Help = "commands: tap NAME | swipe NAME DX | pinch SPREAD | tilt X Y Z | send NAME MESSAGE [ARG] | wait SECONDS | load SCENE | quit";
 
-	public static int Main (string[] args) {
+	public static int Main () {
 		Host.Reset (Environment.TickCount);
 		Host.Echo = line => Console.WriteLine (line);
 		Scenes.Register ();
 		Host.Load ("Title");
 		Host.Wait (1f);
 		Console.WriteLine (Help);
-		foreach (string line in args) {
-			if (!Run (line)) return 0;
-		}
 		string typed;
 		while ((typed = Console.In.ReadLine ()) != null) {
 			if (!Run (typed)) break;

@@ -2,11 +2,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The "Ad" object's manager: which ads are showing, and how many scene moves it was told of.
+// The "Ad" object's manager: which ads are showing.
 public class AdManager : MonoBehaviour
 {
 	public readonly HashSet<string> Showing = new HashSet<string>();
-	public int SceneMoves;
 
 	void Show(string ad, bool on) { if (on) Showing.Add(ad); else Showing.Remove(ad); }
 	public void AdShowBanner() { Show("Banner", true); }
@@ -19,7 +18,7 @@ public class AdManager : MonoBehaviour
 	public void AdHideIcon2() { Show("Icon2", false); }
 	public void AdShowBigBanner() { Show("BigBanner", true); }
 	public void AdHideBigBanner() { Show("BigBanner", false); }
-	public void SceanMove() { SceneMoves++; }
+	public void SceanMove() { }
 }
 
 public class AdEscapeWall : MonoBehaviour
@@ -33,9 +32,8 @@ public class AdEscapeIcon : MonoBehaviour { }
 
 public class Rectangle : MonoBehaviour
 {
-	public bool On;
-	public void CollOn() { On = true; }
-	public void CollOff() { On = false; }
+	public void CollOn() { }
+	public void CollOff() { }
 }
 
 // The ad-view script on the banner, icon and ad-window objects, reached by SendMessage.

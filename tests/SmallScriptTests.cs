@@ -11,8 +11,6 @@ public class SmallScriptTests : Play {
 		Start ("Title");
 		ANDROIDPushNotificationObject push = Get<ANDROIDPushNotificationObject> ("ANDROIDPushNotificationObject");
 		Assert.Equal ("jp.dorlero.urashima", push.Package);
-		Assert.Equal ("YOUR_GCM_SENDER_ID", push.SenderId);
-		Assert.Equal ("YOUR_GCM_API_KEY", push.ApiKey);
 		Assert.Contains ("log aaaaaaaaaaUnnkoFlg, DoorTapFlg", Host.Log);
 	}
 

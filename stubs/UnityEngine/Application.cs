@@ -39,18 +39,13 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
-		internal static IEnumerable<string> Keys { get { return values.Keys.ToList(); } }
 	}
 
 	public class WWWForm
@@ -65,17 +60,12 @@ namespace UnityEngine
 	}
 
 	// Done when made; yielding it waits a frame.
-	public class WWW : IDisposable
+	public class WWW
 	{
-		public string url { get; private set; }
 		public string text { get; private set; }
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
-		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			text = "";
 			try
 			{
@@ -91,13 +81,11 @@ namespace UnityEngine
 				using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
 					text = reader.ReadToEnd();
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				error = e.Message;
+				// A failed request leaves the text empty; Unity's WWW throws nothing.
 			}
 		}
-
-		public void Dispose() { }
 
 		// UTF-8, with a space as '+'.
 		public static string EscapeURL(string s)

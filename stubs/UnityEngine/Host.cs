@@ -50,9 +50,9 @@ namespace UnityHost
 			return Engine.objects.Where(o => o.name == name).OrderBy(o => Physics.Hits(o) ? 0 : 1).FirstOrDefault();
 		}
 
-		static Touch Finger(int id, Vector2 at, Vector2 delta, TouchPhase phase)
+		static Touch Finger(Vector2 at, TouchPhase phase)
 		{
-			return new Touch { fingerId = id, position = at, deltaPosition = delta, phase = phase, deltaTime = Time.deltaTime, tapCount = 1 };
+			return new Touch { position = at, phase = phase };
 		}
 
 		static Vector2 ScreenPoint(GameObject target)
@@ -70,9 +70,9 @@ namespace UnityHost
 			bool hit = Physics.Hits(target);
 			Engine.aimed = target;
 			Engine.mouseDown = true;
-			Engine.touches = new[] { Finger(0, at, new Vector2(), TouchPhase.Began) };
+			Engine.touches = new[] { Finger(at, TouchPhase.Began) };
 			Engine.Frame();
-			Engine.touches = new[] { Finger(0, at, new Vector2(), TouchPhase.Ended) };
+			Engine.touches = new[] { Finger(at, TouchPhase.Ended) };
 			Engine.Frame();
 			Engine.touches = new Touch[0];
 			Engine.aimed = null;
@@ -85,16 +85,16 @@ namespace UnityHost
 			GameObject target = Find(name);
 			Vector2 at = ScreenPoint(target);
 			Engine.aimed = target;
-			Engine.touches = new[] { Finger(0, at, new Vector2(), TouchPhase.Began) };
+			Engine.touches = new[] { Finger(at, TouchPhase.Began) };
 			Engine.Frame();
 			Vector2 step = new Vector2(dx / 5f, 0f);
 			for (int i = 0; i < 5; i++)
 			{
 				at = new Vector2(at.x + step.x, at.y);
-				Engine.touches = new[] { Finger(0, at, step, TouchPhase.Moved) };
+				Engine.touches = new[] { Finger(at, TouchPhase.Moved) };
 				Engine.Frame();
 			}
-			Engine.touches = new[] { Finger(0, at, new Vector2(), TouchPhase.Ended) };
+			Engine.touches = new[] { Finger(at, TouchPhase.Ended) };
 			Engine.Frame();
 			Engine.touches = new Touch[0];
 			Engine.aimed = null;
@@ -105,13 +105,13 @@ namespace UnityHost
 		public static void Pinch(float spread)
 		{
 			Vector2 first = new Vector2(320f, 480f);
-			Engine.touches = new[] { Finger(0, first, new Vector2(), TouchPhase.Began) };
+			Engine.touches = new[] { Finger(first, TouchPhase.Began) };
 			Engine.Frame();
 			float start = spread > 0 ? 100f : 100f - spread;
 			for (int i = 0; i <= 5; i++)
 			{
 				Vector2 second = new Vector2(first.x + start + spread * i / 5f, first.y);
-				Engine.touches = new[] { Finger(0, first, new Vector2(), TouchPhase.Stationary), Finger(1, second, new Vector2(), i == 0 ? TouchPhase.Began : TouchPhase.Moved) };
+				Engine.touches = new[] { Finger(first, TouchPhase.Stationary), Finger(second, i == 0 ? TouchPhase.Began : TouchPhase.Moved) };
 				Engine.Frame();
 			}
 			Engine.touches = new Touch[0];

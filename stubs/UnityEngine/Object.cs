@@ -2,7 +2,6 @@
 // hierarchy, colliders and renderers, with the members the game's scripts call; the frame loop that
 // runs them is in Engine.cs.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -67,7 +66,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -77,7 +75,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
 			get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -138,8 +135,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
 		internal override void Kill()
 		{
@@ -154,7 +149,7 @@ namespace UnityEngine
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 local;
 		Transform parentTransform;
@@ -167,8 +162,6 @@ namespace UnityEngine
 			set { local = parentTransform == null ? value : value - parentTransform.position; }
 		}
 		public Quaternion rotation { get; set; } = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		// The world position stays as it was, as Unity's parent setter does.
@@ -187,7 +180,6 @@ namespace UnityEngine
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		internal override void Kill() { destroyed = true; }
 	}
@@ -244,8 +236,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public bool isPlaying;
-		public bool Play() { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { isPlaying = true; }
 	}
 
 	public class AudioClip : Object { }
