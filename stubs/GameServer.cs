@@ -55,7 +55,7 @@ namespace UnityHost
 			{
 				string point;
 				fields.TryGetValue("point", out point);
-				return "I escaped with " + point + " points! #urashima";
+				return "I escaped with " + point + " points!";
 			}
 			return null;
 		}

@@ -5,16 +5,16 @@ public class CryptTests : Play {
 
 	[Fact]
 	public void StoredValuesAreEncryptedAndReadBack () {
-		Crypt.SetString ("name", "urashima");
+		Crypt.SetString ("name", "turtle");
 		Crypt.SetInt ("score", 120);
-		Assert.Equal ("urashima", Crypt.GetString ("name"));
+		Assert.Equal ("turtle", Crypt.GetString ("name"));
 		Assert.Equal (120, Crypt.GetInt ("score"));
 		Assert.Equal (120, Crypt.GetInt ("score", 5));
 		Assert.True (Crypt.HasKey ("score"));
 		Assert.False (PlayerPrefs.HasKey ("name"));
 		Assert.False (PlayerPrefs.HasKey ("score"));
-		Assert.NotEqual ("urashima", PlayerPrefs.GetString (Crypt.Encrypt ("name")));
-		Assert.Equal (Crypt.Encrypt ("urashima"), Crypt.GetRaw ("name"));
+		Assert.NotEqual ("turtle", PlayerPrefs.GetString (Crypt.Encrypt ("name")));
+		Assert.Equal (Crypt.Encrypt ("turtle"), Crypt.GetRaw ("name"));
 	}
 
 	[Fact]

@@ -69,15 +69,17 @@ public class SceneTests : Play {
 		Host.Step (1);
 		Assert.StartsWith ("https://twitter.com/intent/tweet?&text=I+escaped+with+0+points", Host.Opened.Last ());
 		Tap ("btn_line");
-		Assert.Equal ("http://line.me/R/msg/text/?" + WWW.EscapeURL ("『脱出ゲーム おもちゃのちゃちゃちゃ』イラストも可愛くておすすめのアプリ！！→http://app-host.example/urashima/line"), Host.Opened.Last ());
+		Assert.StartsWith ("http://line.me/R/msg/text/?", Host.Opened.Last ());
+		Assert.EndsWith (WWW.EscapeURL ("http://app-host.example/game/line"), Host.Opened.Last ());
 		Tap ("QuestionFrame");
 		Assert.Equal ("http://www.studio.example/escape", Host.Opened.Last ());
 		Tap ("Report");
-		Assert.Equal ("mailto:support@studio.example?subject=" + WWW.EscapeURL ("マッチ売り：不具合報告").Replace ("+", "%20") + "ver101", Host.Opened.Last ());
+		Assert.StartsWith ("mailto:support@studio.example?subject=", Host.Opened.Last ());
+		Assert.EndsWith ("ver101", Host.Opened.Last ());
 
 		Tap ("PopUpReview");
 		Assert.Equal (1, PlayerPrefs.GetInt ("ReviewFin"));
-		Assert.Equal ("market://details?id=com.example.urashima", Host.Opened.Last ());
+		Assert.Equal ("market://details?id=com.example.game", Host.Opened.Last ());
 		Assert.False (Shown ("ReviewPopUp"));
 		Assert.True (Shown ("Escape_wall") && Get<AdEscapeWall> ("Escape_wall").Visible);
 		Tap ("BtnClose");

@@ -21,7 +21,7 @@ public class StageUiTests : Play {
 		Assert.True (Shown ("TweetpopUp"));
 		Tap ("tweet_btn");
 		Host.Step (1);
-		Assert.Equal ("https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL ("I escaped with 40 points! #urashima"), Host.Opened.Last ());
+		Assert.Equal ("https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL ("I escaped with 40 points!"), Host.Opened.Last ());
 		Tap ("btn_home");
 		Assert.Equal ("Title", Host.Scene);
 	}

@@ -10,8 +10,8 @@ public class TitleTests : Play {
 		Start ("Title");
 		Assert.Equal (3, PlayerPrefs.GetInt ("actadRate"));
 		Assert.Equal ("adon", PlayerPrefs.GetString ("adEnable"));
-		Assert.Equal ("market://details?id=com.example.urashima", PlayerPrefs.GetString ("reviewurl"));
-		Assert.Equal ("http://app-host.example/urashima/line", PlayerPrefs.GetString ("lineurl"));
+		Assert.Equal ("market://details?id=com.example.game", PlayerPrefs.GetString ("reviewurl"));
+		Assert.Equal ("http://app-host.example/game/line", PlayerPrefs.GetString ("lineurl"));
 		Assert.Equal (12, PlayerPrefs.GetInt ("toolpos"));
 		int hash = PlayerPrefs.GetInt ("myHash");
 		Assert.InRange (hash, 111111111, 999999998);
