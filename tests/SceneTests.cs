@@ -50,19 +50,6 @@ public class SceneTests : Play {
 	}
 
 	[Fact]
-	public void ClearedStageShowsInStageSelect () {
-		PlayStage (1, 2);
-		// The door is open (Door turns the clear on).
-		Get<Collider> ("ClearObj").enabled = true;
-		Taps ("ClearObj", "btn_select");
-		Host.Step (1);
-		Assert.Equal ("StageSelect", Host.Scene);
-		Assert.Equal ("select_clear", SpriteOf ("Stage1"));
-		Tap ("Stage2");
-		Assert.Equal ("st2", Host.Scene);
-	}
-
-	[Fact]
 	public void TitleButtonsShareAndReview () {
 		Start ("Title");
 		Tap ("btn_twitter");

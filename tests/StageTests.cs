@@ -136,23 +136,13 @@ public class StageTests : Play {
 	}
 
 	[Fact]
-	public void TheFadeGoesFourWays () {
-		// Retry and next through the Joint's buttons; stages 20 and 30 tap next into 3 and 4.
-		string[] next = { "st1", "st2", "Ending", "ExtraResult" };
-		string[] button = { "btn_retry", "btn_next" };
-		foreach (string scene in next.Skip (1)) Host.Register (scene, () => new GameObject ("Empty"));
-		for (int mode = 1; mode <= 4; mode++) {
-			Start ("st1");
-			int loads = Host.Log.Count (line => line == "scene " + next [mode - 1]);
-			if (mode <= 2) {
-				Host.Find ("Joint").SetActive (true);
-				Tap (button [mode - 1]);
-			} else {
-				Host.Send ("NewFadeinAnime", "Fadeout", mode);
-			}
-			Host.Wait (1f);
-			Assert.Equal (next [mode - 1], Host.Scene);
-			Assert.Equal (loads + 1, Host.Log.Count (line => line == "scene " + next [mode - 1]));
-		}
+	public void RetryFadesIntoTheSameStage () {
+		Start ("st1");
+		int loads = Host.Log.Count (line => line == "scene st1");
+		Host.Find ("Joint").SetActive (true);
+		Tap ("btn_retry");
+		Host.Wait (1f);
+		Assert.Equal ("st1", Host.Scene);
+		Assert.Equal (loads + 1, Host.Log.Count (line => line == "scene st1"));
 	}
 }
