@@ -20,12 +20,11 @@ public class tk2dSprite : MonoBehaviour
 	public int spriteId { get { return id; } set { id = value; } }
 
 	// A name not yet in the collection is added to it: every sprite the game names is there.
-	public bool SetSprite(string spriteName)
+	public void SetSprite(string spriteName)
 	{
 		id = collection.IndexOf(spriteName);
 		if (id < 0) { collection.Add(spriteName); id = collection.Count - 1; }
 		if (!Engine.building) Engine.Say("sprite " + name + " = " + spriteName);
-		return true;
 	}
 
 	public tk2dSpriteDefinition GetCurrentSpriteDef() { return new tk2dSpriteDefinition { name = collection[id] }; }
