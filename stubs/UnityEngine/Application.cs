@@ -70,13 +70,10 @@ namespace UnityEngine
 			try
 			{
 				WebRequest request = WebRequest.Create(url);
-				if (form != null)
-				{
-					byte[] body = form.data;
-					request.Method = "POST";
-					request.ContentType = "application/x-www-form-urlencoded";
-					using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-				}
+				byte[] body = form.data;
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
 				using (WebResponse response = request.GetResponse())
 				using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
 					text = reader.ReadToEnd();

@@ -87,10 +87,9 @@ namespace UnityHost
 			Engine.aimed = target;
 			Engine.touches = new[] { Finger(at, TouchPhase.Began) };
 			Engine.Frame();
-			Vector2 step = new Vector2(dx / 5f, 0f);
 			for (int i = 0; i < 5; i++)
 			{
-				at = new Vector2(at.x + step.x, at.y);
+				at = new Vector2(at.x + dx / 5f, at.y);
 				Engine.touches = new[] { Finger(at, TouchPhase.Moved) };
 				Engine.Frame();
 			}
