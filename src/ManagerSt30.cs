@@ -261,7 +261,7 @@ public class ManagerSt30 : MonoBehaviour {
 				// are assumed to line up with item numbers 1 to 3.
 				IM.ItemGet(i+1);
 			}//for
-			DynamiteOkBtnSprite.collider.enabled = true;
+			DynamiteOkBtnCheck();
 			DynamiteLampSprite.SetSprite("tenkey_off");
 		}//else
 	}//DynamiteCheck

@@ -163,6 +163,7 @@ public class Stage21To30Tests : Play {
 		Assert.Equal ("tenkey_notclear", SpriteOf ("DynamiteLamp"));
 		Host.Wait (1.1f);
 		Assert.Equal ("st30_star_pink", SpriteOf ("UseItem1"));
+		Assert.False (Host.Tap ("DynamiteOkBtn"));
 		Taps ("UseItem1", "Star1", "UseItem2", "Star2", "UseItem3", "Star3", "DynamiteOkBtn");
 		Assert.Equal ("", Get<BtnManager> ("BtnManager").UpScreenNameString);
 		Tap ("Switch");
