@@ -15,7 +15,7 @@ public class AdWebViewMenu : MonoBehaviour {
 	/// </summary>
 	public void HintShow(int StNo)
 	{
-		BasePos = Camera.main.ScreenToWorldPoint(new Vector3(this.transform.position.x, this.transform.position.y,0));
+		BasePos = this.transform.position;
 		// World position of the top-right screen corner.
 		BtnPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		
@@ -38,8 +38,9 @@ public class AdWebViewMenu : MonoBehaviour {
 		});
 	    webViewObjectMenu.LoadURLWithData(UrlMenu);
 	
-		// The top margin is the close-button sprite's untrimmed height, truncated to int.
-		webViewObjectMenu.SetMargins(0, (int)HintCloseBtnSprite.GetUntrimmedBounds().size.y, 0, 0);
+		// The top margin is the close-button sprite's untrimmed height in screen pixels, below the top
+		// edge where SetVisibilityOn puts it, truncated to int.
+		webViewObjectMenu.SetMargins(0, (int)(Screen.height - Camera.main.WorldToScreenPoint(new Vector3(BtnPos.x, BtnPos.y - HintCloseBtnSprite.GetUntrimmedBounds().size.y, 0)).y), 0, 0);
 		
 		yield return 0;
 	}

@@ -476,7 +476,7 @@ public class UiManager : MonoBehaviour {
 		yield return new WaitForSeconds (0.95f);
 
         HintCloseBtnObj.collider.enabled = true;
-        AM.AdShowBanner ();
+        AdShow ("Banner");
 
 	}
 

@@ -35,15 +35,23 @@ public class StageUiTests : Play {
 		Assert.Single (GameServer.PostsTo ("hint_update.php"));
 		AdManager ads = Get<AdManager> ("Ad");
 		ads.AdShowBanner ();
+		Vector3 home = At ("HintCloseBtn");
 		Tap ("btn_hint");
 		Assert.True (page.Visible);
 		Assert.Empty (ads.Showing);
 		Tap ("HintCloseBtn");
 		Assert.False (page.Visible);
+		Assert.Equal (home, At ("HintCloseBtn"));
 		Assert.False (Get<Collider> ("HintCloseBtn").enabled);
 		Host.Wait (1f);
 		Assert.True (Get<Collider> ("HintCloseBtn").enabled);
 		Assert.Contains ("Banner", ads.Showing);
+		// With ads turned off, closing the hint brings back no banner.
+		PlayerPrefs.SetString ("adEnable", "adoff");
+		ads.AdHideBanner ();
+		Taps ("btn_hint", "HintCloseBtn");
+		Host.Wait (1f);
+		Assert.DoesNotContain ("Banner", ads.Showing);
 	}
 
 	[Fact]

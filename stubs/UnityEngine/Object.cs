@@ -225,6 +225,10 @@ namespace UnityEngine
 		{
 			return new Vector3(position.x - Screen.width * 0.5f, position.y - Screen.height * 0.5f, position.z);
 		}
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			return new Vector3(position.x + Screen.width * 0.5f, position.y + Screen.height * 0.5f, position.z);
+		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			return new Ray(ScreenToWorldPoint(position), new Vector3(0, 0, 1));
