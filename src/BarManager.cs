@@ -77,10 +77,10 @@ public class BarManager : MonoBehaviour {
 					break;
 				case 2:
 					//spritebannerの対策
-		 			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, BottomPos_y , 0));
+		 			BottomPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, 0 , 0)).x, BottomPos_y, 0);
 		 			
-					// BottomPos_y is passed as the screen y of the bar, and tool_margin is then
-					// added in world units.
+					// The bar sits on the banner's top edge (BottomPos_y, in world units), raised by
+					// tool_margin.
 					BottomBar.transform.position = new Vector3(	BottomPos.x, 
 																BottomPos.y + tool_margin, 
 																BottomBar.transform.position.z);
@@ -95,7 +95,7 @@ public class BarManager : MonoBehaviour {
 					break;
 				case 3:
 					//spritebannerの対策
-					BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, BottomPos_y, 0));
+					BottomPos = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, 0, 0)).x, BottomPos_y, 0);
 					
 					BottomBar.transform.position = new Vector3(	BottomPos.x, 
 																BottomPos.y + tool_margin, 

@@ -58,7 +58,7 @@ public class StageUiTests : Play {
 	public void BarsSitByTheAdModeAndTheToolMargin () {
 		PlayerPrefs.SetInt ("toolpos", 12);
 		float bannerTop = -416f + 64f;
-		float[] barY = { -480f, -480f, bannerTop - 480f + 12f, bannerTop - 480f + 12f };
+		float[] barY = { -480f, -480f, bannerTop + 12f, bannerTop + 12f };
 		for (int mode = 0; mode <= 3; mode++) {
 			PlayerPrefs.SetInt ("adEnable", mode);
 			Start ("st1");
