@@ -42,14 +42,17 @@ public class StagePinch : MonoBehaviour {
 			if(Input.touchCount < 2)
 			{
 				
-				// TouchPos1 is refreshed only while one finger is down; with two fingers it keeps
-				// the last single-touch position.
 				TouchPos1 = Input.GetTouch(0).position;
 				
 				TouchPos1 = Camera.main.ScreenToWorldPoint(TouchPos1);
 				
 			}else if(Input.touchCount >= 2)
 			{
+				
+				// The first finger is read here too: it may land in the same frame as the second,
+				// or move during the pinch.
+				TouchPos1 = Input.GetTouch(0).position;
+				TouchPos1 = Camera.main.ScreenToWorldPoint(TouchPos1);
 				
 				//タッチした２つ目の座標を感知し記録 
 				 
@@ -60,7 +63,8 @@ public class StagePinch : MonoBehaviour {
 				
 				//ここでタッチ処理終了
 				
-				if(TouchDisFlg == false){
+				// Each new pinch (its second finger just down) takes a fresh baseline.
+				if(TouchDisFlg == false || Input.GetTouch(1).phase == TouchPhase.Began){
 					
 						//タッチされた点同士の距離を求める
 					
@@ -76,8 +80,8 @@ public class StagePinch : MonoBehaviour {
 				
 				PinchiDis = Vector3.Distance(TouchPos1, TouchPos2);//二点間の距離を求める
 				
-				// TouchDis is a baseline taken once and cleared by each zoom step; a change of
-				// more than 15 world units triggers one step.
+				// TouchDis is a baseline taken at each pinch's start and cleared by each zoom step;
+				// a change of more than 15 world units triggers one step.
 				if(TouchDis + 15 < PinchiDis){
 					
 					PinchInFlg = false;

@@ -79,8 +79,6 @@ public class StageUiTests : Play {
 
 	[Fact]
 	public void PinchZoomsBetweenTheBounds () {
-		// A gesture is one step; StagePinch keeps its finger baseline across gestures, so each
-		// starts in a fresh stage.
 		float[] from = { 1.0f, 0.57f, 0.6f, 1.0f };
 		float[] spread = { -60f, -60f, 60f, 60f };
 		float[] to = { 0.95f, 0.55f, 0.65f, 1.0f };
@@ -91,5 +89,14 @@ public class StageUiTests : Play {
 			Host.Pinch (spread [i]);
 			Assert.Equal (to [i], camera.ZoomFactor, 4);
 		}
+		// A pinch too small to zoom leaves no baseline for the next, which the moving first finger
+		// widens enough to zoom in.
+		Start ("st1");
+		tk2dCamera zoom = Get<tk2dCamera> ("tk2dCamera");
+		zoom.ZoomFactor = 0.6f;
+		Host.Pinch (-10f);
+		Assert.Equal (0.6f, zoom.ZoomFactor, 4);
+		Host.Pinch (20f);
+		Assert.Equal (0.65f, zoom.ZoomFactor, 4);
 	}
 }

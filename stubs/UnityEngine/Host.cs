@@ -99,8 +99,8 @@ namespace UnityHost
 			Engine.aimed = null;
 		}
 
-		// One finger down, then a second beside it whose distance changes by spread (more than
-		// zero spreads them, less pinches them) over five frames; then both up.
+		// One finger down, then a second beside it; both move, so that their distance changes by
+		// spread (more than zero spreads them, less pinches them) over five frames; then both up.
 		public static void Pinch(float spread)
 		{
 			Vector2 first = new Vector2(320f, 480f);
@@ -109,8 +109,9 @@ namespace UnityHost
 			float start = spread > 0 ? 100f : 100f - spread;
 			for (int i = 0; i <= 5; i++)
 			{
-				Vector2 second = new Vector2(first.x + start + spread * i / 5f, first.y);
-				Engine.touches = new[] { Finger(first, TouchPhase.Stationary), Finger(second, i == 0 ? TouchPhase.Began : TouchPhase.Moved) };
+				Vector2 moved = new Vector2(first.x - spread * i / 10f, first.y);
+				Vector2 second = new Vector2(first.x + start + spread * i / 10f, first.y);
+				Engine.touches = new[] { Finger(moved, i == 0 ? TouchPhase.Stationary : TouchPhase.Moved), Finger(second, i == 0 ? TouchPhase.Began : TouchPhase.Moved) };
 				Engine.Frame();
 			}
 			Engine.touches = new Touch[0];
