@@ -195,10 +195,10 @@ public class ManagerSt23 : MonoBehaviour
             Singleton<SoundManager>.Instance.PlaySE("不正解");
 
 			for (int i = 0; i < TenkeyCnt.Length; i++) {
-				// The OK button stays enabled during the one-second failure display; only the
-				// dials are locked.
+				// The dials and the OK button are locked during the one-second failure display.
 				TenkeyBtnObj [i].collider.enabled = false;
 			}
+			TenkeyOkBtnObj.collider.enabled = false;
 			CM.CharaSerifuChange ("st_o_tenkey_notclear");
 			TenkeyLampSprite.SetSprite ("tenkey_notclear");
 			

@@ -274,10 +274,10 @@ public class ManagerSt26 : MonoBehaviour {
 
 			//ボタンの当たり判定除去
 			for (int i = 0; i < TenkeyCnt.Length; i++) {
-				// The OK button is switched back on after the wait but is not turned off here, so
-				// it can be pressed again during the 1 second wait.
+				// The OK button is locked with the dials and switched back on after the wait.
 				TenkeyBtnObj [i].collider.enabled = false;
 			}
+			TenkeyOkBtnObj.collider.enabled = false;
 			CM.CharaSerifuChange ("st_o_tenkey_notclear");
 
 			//Lampの色を変える

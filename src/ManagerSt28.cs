@@ -332,11 +332,12 @@ public class ManagerSt28 : MonoBehaviour
 			
 			Singleton<SoundManager>.Instance.PlaySE ("不正解");
 			
-			// The OK button stays enabled during the one-second wait, so a repeat press can start
-			// a second check coroutine.
+			// The OK button is locked with the dials during the one-second wait, so a repeat press
+			// cannot start a second check coroutine.
 			for (int i = 0; i < KakejikuTenkeyCnt.Length; i++) {
 				KakejikuTenkeyBtnObj [i].collider.enabled = false;
 			}
+			KakejikuTenkeyOkBtnObj.collider.enabled = false;
 			CM.CharaSerifuChange ("st_o_tenkey_notclear");
 			KakejikuTenkeyLampSprite.SetSprite ("tenkey_notclear");
 			

@@ -275,10 +275,11 @@ public class ManagerSt29 : MonoBehaviour
 			
 			Singleton<SoundManager>.Instance.PlaySE ("不正解");
 			
-			// On a wrong code only the dials are locked for one second. The OK button stays live.
+			// On a wrong code the dials and the OK button are locked for one second.
 			for (int i = 0; i < BoxTenkeyCnt.Length; i++) {
 				BoxTenkeyBtnObj [i].collider.enabled = false;
 			}
+			BoxTenkeyOkBtnObj.collider.enabled = false;
 			CM.CharaSerifuChange ("st_o_tenkey_notclear");
 			BoxTenkeyLampSprite.SetSprite ("tenkey_notclear");
 			

@@ -330,10 +330,11 @@ public class ManagerSt30 : MonoBehaviour {
 			for(int i=0; i<BoxTenkeyCnt.Length; i++){
 				BoxTenkeyBtnObj[i].collider.enabled = false;
 			}//for
+			BoxTenkeyOkBtnObj.collider.enabled = false;
 			CM.CharaSerifuChange("st_o_tenkey_notclear");
 			BoxTenkeyLampSprite.SetSprite("tenkey_notclear");
-			// During the one-second wait the digit keys are locked, but the wheels keep their
-			// values so the player can adjust them rather than start over.
+			// During the one-second wait the digit keys and OK are locked, but the wheels keep
+			// their values so the player can adjust them rather than start over.
 			yield return new WaitForSeconds(1);
 			for(int i=0; i<BoxTenkeyCnt.Length; i++){
 				BoxTenkeyBtnObj[i].collider.enabled = true;
