@@ -46,6 +46,7 @@ public class LoadXml : MonoBehaviour
 		Debug.Log("compeaaaaaaaaaa="+DateTime.Compare( DateTime.Now.AddMinutes((double)updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ));
 		if(DateTime.Compare( DateTime.Now.AddMinutes((double)updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ) < 0 ){
 			Debug.Log(" LoadXml:dont update");
+			return;
 		}
 		else{
 			Debug.Log("LoadXml:start update");
