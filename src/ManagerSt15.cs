@@ -52,6 +52,11 @@ public class ManagerSt15 : MonoBehaviour
 		if (Input.touchCount != 0) {
 			//１回目に指触った時
 			if (Input.GetTouch (0).phase == TouchPhase.Began) {
+				// A door this touch does not begin on has no start (NaN compares false in
+				// DoorAction), so a swipe that only ends there moves nothing.
+				for (int i = 0; i < TouchPos.Length; i++) {
+					TouchPos [i] = float.NaN;
+				}
 				Ray ray = Camera.main.ScreenPointToRay (Input.GetTouch (0).position);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {

@@ -73,6 +73,10 @@ public class ManagerSt9 : MonoBehaviour {
 			// swipe area.
 			if (Input.GetTouch (0).phase.Equals(TouchPhase.Began))
 			{
+				// An area this touch does not begin on has no start (NaN compares false), so a swipe
+				// that only ends there opens nothing.
+				BeganPos[0] = float.NaN;
+				BeganPos[1] = float.NaN;
 				Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 				RaycastHit hit;
 				if( Physics.Raycast(ray, out hit, Mathf.Infinity) )
