@@ -52,12 +52,12 @@ public class ItemManager : MonoBehaviour {
 					foreach(GameObject ChildObj in UseItemObj){
 						if(Input.GetTouch(0).phase == TouchPhase.Began && hit.transform == ChildObj.transform){
 							if (Input.touchCount > 0) {
-								// Runs once for each current touch, so a multi-touch tap uses the
-								// item more than once.
+								// Uses the item once, however many touches there are.
 								foreach (Touch touch in Input.touches) {
 										//名前の末尾の番号をintに直す。
 										int ItemNum = int.Parse (hit.transform.name.Substring (7, 1));
 										UseItem (ItemNum);
+										break;
 								}
 								
 							}
