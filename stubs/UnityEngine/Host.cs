@@ -57,8 +57,8 @@ namespace UnityHost
 
 		static Vector2 ScreenPoint(GameObject target)
 		{
-			Vector3 p = target == null ? Vector3.zero : target.transform.position;
-			return new Vector2(p.x + Screen.width * 0.5f, p.y + Screen.height * 0.5f);
+			Vector3 p = Camera.main.WorldToScreenPoint(target == null ? Vector3.zero : target.transform.position);
+			return new Vector2(p.x, p.y);
 		}
 
 		// A finger down on the named object (a Began frame, with OnMouseDown to its scripts as
