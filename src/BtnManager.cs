@@ -103,7 +103,6 @@ public class BtnManager : MonoBehaviour
 		// ここからステージギミック
 		stage_gimmic = GameObject.Find("Gimmic");
 		UpscreenCloseBtn = GameObject.Find("UpscreenCloseBtn");
-		Vector3 UpscreenCloseButtonPosition = GameObject.Find("UpscreenCloseBtn").transform.localPosition;
 		MenuCloseBtn = GameObject.Find("btn_close");
 		Btn[0] = GameObject.Find("BtnLeft");
 		Btn[1] = GameObject.Find("BtnRight");
