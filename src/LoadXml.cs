@@ -41,10 +41,10 @@ public class LoadXml : MonoBehaviour
 		Debug.Log("XMLFilePath"+XMLFilePath);
 		
 		Debug.Log("XMLFilePath"+XMLFilePath);
-		Debug.Log("LoadXml:before_15min="+DateTime.Now.AddMinutes((double)updateRag).ToString());
+		Debug.Log("LoadXml:before_15min="+DateTime.Now.AddMinutes(updateRag).ToString());
 		Debug.Log("LoadXml:prefsdate="+DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")));
-		Debug.Log("compeaaaaaaaaaa="+DateTime.Compare( DateTime.Now.AddMinutes((double)updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ));
-		if(DateTime.Compare( DateTime.Now.AddMinutes((double)updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ) < 0 ){
+		Debug.Log("compeaaaaaaaaaa="+DateTime.Compare( DateTime.Now.AddMinutes(updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ));
+		if(DateTime.Compare( DateTime.Now.AddMinutes(updateRag),DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime","01/01/2000 00:00:00")) ) < 0 ){
 			Debug.Log(" LoadXml:dont update");
 			return;
 		}
