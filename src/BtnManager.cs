@@ -130,7 +130,7 @@ public class BtnManager : MonoBehaviour
 		ItemSelectMode = 1;
 
 		//ここでステージ状態を決める
-		Constans.Stage.SetStageState(0);
+		Constans.Stage.SetStageState(Constans.Stage.Bg1);
 		StagetState = Constans.Stage.GetStageState();
 		
 		for(int i = 0; i < ItemUseFocus.Length; i++){
@@ -486,34 +486,34 @@ public class BtnManager : MonoBehaviour
 			   // out of the centre.
 			   int prevstage = Constans.Stage.GetStageState() ;
 
-			   if( StagetState == 0 )
+			   if( StagetState == Constans.Stage.Bg1 )
 			   {
-					Constans.Stage.SetStageState(1) ;		
+					Constans.Stage.SetStageState(Constans.Stage.Bg2) ;		
 			   		StageNameSprite.SetSprite("room_suisoumae");
 			   }
-			   else if( StagetState == 1 )
+			   else if( StagetState == Constans.Stage.Bg2 )
 			   {
-					Constans.Stage.SetStageState(2) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg3) ;
 			   		StageNameSprite.SetSprite("room_ima");	
 			   }
-			   else if( StagetState == 2 )
+			   else if( StagetState == Constans.Stage.Bg3 )
 			   {
-					Constans.Stage.SetStageState(3) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg4) ;
 			   		StageNameSprite.SetSprite("room_enkai_iriguti");
 			   }
-			   else if( StagetState == 3 )
+			   else if( StagetState == Constans.Stage.Bg4 )
 			   {
-					Constans.Stage.SetStageState(4) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg5) ;
 			   		StageNameSprite.SetSprite("room_enkai_kyakuseki");
 			   }
-			   else if( StagetState == 4 )
+			   else if( StagetState == Constans.Stage.Bg5 )
 			   {
-					Constans.Stage.SetStageState(5) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg6) ;
 			   		StageNameSprite.SetSprite("room_enkai_butai");
 			   }
-			   else if( StagetState == 5 )
+			   else if( StagetState == Constans.Stage.Bg6 )
 			   {
-					Constans.Stage.SetStageState(0) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg1) ;
 			   		StageNameSprite.SetSprite("room_tobira");
 			   }
 			   
@@ -535,34 +535,34 @@ public class BtnManager : MonoBehaviour
 		 {
 			   int prevstage = Constans.Stage.GetStageState() ;
 
-			   if( StagetState == 0 )
+			   if( StagetState == Constans.Stage.Bg1 )
 			   {
-					Constans.Stage.SetStageState(5) ;		
+					Constans.Stage.SetStageState(Constans.Stage.Bg6) ;		
 			   		StageNameSprite.SetSprite("room_enkai_butai");
 			   }
-			   else if( StagetState == 5 )
+			   else if( StagetState == Constans.Stage.Bg6 )
 			   {
-					Constans.Stage.SetStageState(4) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg5) ;
 			   		StageNameSprite.SetSprite("room_enkai_kyakuseki");	
 			   }
-			   else if( StagetState == 4 )
+			   else if( StagetState == Constans.Stage.Bg5 )
 			   {
-					Constans.Stage.SetStageState(3) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg4) ;
 			   		StageNameSprite.SetSprite("room_enkai_iriguti");
 			   }
-			   else if( StagetState == 3 )
+			   else if( StagetState == Constans.Stage.Bg4 )
 			   {
-					Constans.Stage.SetStageState(2) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg3) ;
 			   		StageNameSprite.SetSprite("room_ima");
 			   }
-			   else if( StagetState == 2 )
+			   else if( StagetState == Constans.Stage.Bg3 )
 			   {
-					Constans.Stage.SetStageState(1) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg2) ;
 			   		StageNameSprite.SetSprite("room_suisoumae");
 			   }
-			   else if( StagetState == 1 )
+			   else if( StagetState == Constans.Stage.Bg2 )
 			   {
-					Constans.Stage.SetStageState(0) ;
+					Constans.Stage.SetStageState(Constans.Stage.Bg1) ;
 			   		StageNameSprite.SetSprite("room_tobira");
 			   }
 			   	

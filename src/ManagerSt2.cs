@@ -38,13 +38,13 @@ public class ManagerSt2 : MonoBehaviour
 		CM.MermaidFaceChange("mermaid_komaru");
 	}
 	/// <summary>
-	/// The shake is only counted while BM.StagetState is 2 and stops being read once the bottle has
+	/// The shake is only counted while BM.StagetState is Bg3 and stops being read once the bottle has
 	/// broken.
 	/// </summary>
 	void Update()
 	{
 		//シェイク開始
-		if(BM.StagetState == 2 && AcceralationFlg == false)
+		if(BM.StagetState == Constans.Stage.Bg3 && AcceralationFlg == false)
 		{
 			float x = Input.acceleration.x;
 

@@ -221,7 +221,7 @@ public class ManagerSt20 : MonoBehaviour
 	private void OtohimeAction()
 	{
 		//玉手箱を持っていたら
-		if(TamateBakoGetFlg == true && BM.StagetState == 0)
+		if(TamateBakoGetFlg == true && BM.StagetState == Constans.Stage.Bg1)
 		{
 			BM.UpScreen("SerifuUp");
 			CM.CharaFaceOn();

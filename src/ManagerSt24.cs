@@ -60,7 +60,7 @@ public class ManagerSt24 : MonoBehaviour {
 
 	void Update(){
 		//宝箱の中にあるフラグがたっているときに画面の傾きが入力されると発光し、宝箱が開いて手榴弾が出現する
-		if (BinFlg == true && BM.StagetState == 2) {
+		if (BinFlg == true && BM.StagetState == Constans.Stage.Bg3) {
 			// The y axis of Input.acceleration is read despite the variable name; a reading above
 			// 0.8 is a strong tilt along that axis.
 			float zAccel = Input.acceleration.y;
@@ -437,7 +437,7 @@ public class ManagerSt24 : MonoBehaviour {
 			//テンキーのライトの色を変える
 			BoxLampSprite.SetSprite("tenkey_clear");
 			// Setting BinFlg above lets Update open the box when the device is tilted, but only
-			// while BM.StagetState is 2.
+			// while BM.StagetState is Bg3.
 			CM.CharaSerifuChange ("st_o_tenkey_clear");
 
 		}
