@@ -54,7 +54,7 @@ public class UiManager : MonoBehaviour {
         // Replacing them with "%20" keeps spaces. The version tag goes on after encoding, so it
         // must stay URL-safe as written.
         subject = WWW.EscapeURL(subject).Replace("+", "%20");
-        subject += "ver101";
+        subject += "ver" + Constans.APPLI.VERSION;
 
 		// Scene names decide which objects are looked up. Any scene not listed falls to default
 		// and is treated as a stage.
