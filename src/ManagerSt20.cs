@@ -186,7 +186,7 @@ public class ManagerSt20 : MonoBehaviour
 			CM.CharaFaceOn();
 			CM.SerifuBgRight();
 			CM.CharaSerifuChange("st20_zizii_tap");
-			MyException.SetActive(Item3Obj, true);
+			MyExtension.SetActive(Item3Obj, true);
 			JijiiSprite.collider.enabled = false;
 		}
 
