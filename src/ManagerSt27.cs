@@ -62,17 +62,12 @@ public class ManagerSt27 : MonoBehaviour {
 
 			// The code is the current year minus 9, split into four digits. For example, 2030
 			// gives 2021, so the code is 2,0,2,1. This only works while the year has four digits.
-			int  a = System.DateTime.Now.Year ;
-			string b = a.ToString ();
-			int c = int.Parse (b);
-			int g = c - 9;
+			string ClearCode = (System.DateTime.Now.Year - 9).ToString ();
 
-			string h = g.ToString ();
-
-			ClearCnt [0] = int.Parse (h.Substring (0,1));
-			ClearCnt [1] = int.Parse (h.Substring (1,1));
-			ClearCnt [2] = int.Parse (h.Substring (2,1));
-			ClearCnt [3] = int.Parse (h.Substring (3,1));
+			ClearCnt [0] = int.Parse (ClearCode.Substring (0,1));
+			ClearCnt [1] = int.Parse (ClearCode.Substring (1,1));
+			ClearCnt [2] = int.Parse (ClearCode.Substring (2,1));
+			ClearCnt [3] = int.Parse (ClearCode.Substring (3,1));
 
 	
 		}
