@@ -182,7 +182,7 @@ public class ManagerSt11 : MonoBehaviour {
 			Number[NumberCnt-1].transform.parent = NumBerInputSprite.transform;
 			// Each new digit sprite appears at x=110 local to the input field. Every older digit
 			// then moves 30 units left, so with three digits they sit at 50, 80 and 110.
-			Number[NumberCnt-1].transform.localPosition = new Vector3(0x6E,0,-1);
+			Number[NumberCnt-1].transform.localPosition = new Vector3(110,0,-1);
 					
 			for(int i = 0; i < NumberCnt-1;i++){
 				Number[i].transform.localPosition = new Vector3(Number[i].transform.localPosition.x - 30 ,

@@ -141,7 +141,7 @@ public class ManagerSt13 : MonoBehaviour {
 			Number[NumberCnt-1].transform.parent = NumBerInputSprite.transform;
 			// The new digit appears at x=110. Earlier digits move 30 units left each time, so the
 			// entered digits read left to right.
-			Number[NumberCnt-1].transform.localPosition = new Vector3(0x6E,0,-1);
+			Number[NumberCnt-1].transform.localPosition = new Vector3(110,0,-1);
 					
 			for(int i = 0; i < NumberCnt-1;i++){
 				Number[i].transform.localPosition = new Vector3(Number[i].transform.localPosition.x - 30 ,
