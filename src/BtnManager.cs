@@ -171,7 +171,7 @@ public class BtnManager : MonoBehaviour
 			{
 				Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 				RaycastHit hit;
-				if( Physics.Raycast(ray , out hit , float.PositiveInfinity) ) 
+				if( Physics.Raycast(ray , out hit , Mathf.Infinity) ) 
 				{
 					// Names are compared rather than references, so any collider whose name
 					// matches a gimmick child opens that close-up.
