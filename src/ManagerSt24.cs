@@ -61,10 +61,9 @@ public class ManagerSt24 : MonoBehaviour {
 	void Update(){
 		//宝箱の中にあるフラグがたっているときに画面の傾きが入力されると発光し、宝箱が開いて手榴弾が出現する
 		if (BinFlg == true && BM.StagetState == Constans.Stage.Bg3) {
-			// The y axis of Input.acceleration is read despite the variable name; a reading above
-			// 0.8 is a strong tilt along that axis.
-			float zAccel = Input.acceleration.y;
-			if (zAccel > 0.8f) {
+			// A reading above 0.8 on the y axis is a strong tilt along that axis.
+			float yAccel = Input.acceleration.y;
+			if (yAccel > 0.8f) {
 				// The flag is cleared first so the box opens only once, even though Update keeps
 				// reading the tilt every frame.
 				BinFlg = false;
